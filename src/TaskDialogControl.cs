@@ -29,7 +29,7 @@ public class TaskDialogControl : MonoBehaviour {
 	public AudioSource failedSound;
 
 	private string sceneName;
-	private static int levelIndex;
+	protected static int levelIndex;
 	private bool isPassThisLevel=false;
 	private bool isActivateBtns=false;
 
@@ -197,7 +197,7 @@ public class TaskDialogControl : MonoBehaviour {
 		
 	}
 	
-	private void InitTaskAndAwardData (){
+	protected void InitTaskAndAwardData (){
 		//init line 2 and line 3 to empty
 		task2Label.text = string.Empty;
 		task3Label.text = string.Empty;
