@@ -250,6 +250,7 @@ namespace UnityEngine
         static AsyncOperation pendingOperation;
 
         public static int frameCount;
+        public static readonly List<Exception> errors = new List<Exception>();
         public static bool quitRequested;
 
         public static void RegisterScene(string name, Action build) { sceneBuilders[name] = build; }
@@ -280,12 +281,13 @@ namespace UnityEngine
             prefabs.Clear();
             pendingLevel = null;
             quitRequested = false;
+            errors.Clear();
             Time.timeScale = 1f;
             Time.time = 0f;
             Application.loadedLevelName = string.Empty;
         }
 
-        internal static IEnumerable<GameObject> SceneObjects() { return sceneObjects.ToList(); }
+        public static IEnumerable<GameObject> SceneObjects() { return sceneObjects.ToList(); }
 
         internal static void Register(GameObject go)
         {
@@ -326,7 +328,14 @@ namespace UnityEngine
             object[] args = ps.Length == 0 ? null
                 : new[] { value == null || ps[0].ParameterType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, ps[0].ParameterType) };
             try { return m.Invoke(mb, args); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+            catch (TargetInvocationException e) { Report(e.InnerException); return null; }
+        }
+
+        /// <summary>As in Unity, a script's exception is logged and the frame goes on.</summary>
+        static void Report(Exception e)
+        {
+            errors.Add(e);
+            Console.Error.WriteLine(e);
         }
 
         internal static void DestroyGameObject(GameObject go)
@@ -424,7 +433,10 @@ namespace UnityEngine
         static void Advance(Coroutine c)
         {
             c.startedFrame = frameCount;
-            if (!c.routine.MoveNext())
+            bool more;
+            try { more = c.routine.MoveNext(); }
+            catch (Exception e) { Report(e); more = false; }
+            if (!more)
             {
                 c.done = true;
                 coroutines.Remove(c);

@@ -208,6 +208,9 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation) { position = position + translation; }
 
+        public int childCount { get { return children.Count; } }
+        public Transform GetChild(int index) { return children[index]; }
+
         public Transform FindChild(string name) { return children.FirstOrDefault(c => c.gameObject.name == name); }
     }
 
