@@ -1,0 +1,25 @@
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+using Xunit;
+
+// The game keeps its state in statics: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Reads what the player sees and what is saved.</summary>
+static class Play
+{
+    public static int Int(string key) { return ObscuredPrefs.GetInt(key); }
+
+    public static string Text(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
+
+    public static string SpriteName(string name) { return GameObject.Find(name).GetComponent<UISprite>().spriteName; }
+
+    public static T Get<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
+
+    /// <summary>Runs frames until the scene is loaded, failing after ten seconds.</summary>
+    public static void WaitFor(string scene)
+    {
+        for (int i = 0; i < 500 && Application.loadedLevelName != scene; i++) Host.Frames(1);
+        Assert.Equal(scene, Application.loadedLevelName);
+    }
+}
