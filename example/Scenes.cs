@@ -130,7 +130,7 @@ public static class Scenes
     static GameObject TaskDialog(string name, GameObject parent)
     {
         GameObject root = Node(name, parent);
-        TaskDialogControl control = Make<TaskDialogControl>("task_dialog", root);
+        TaskDialogControl control = Make<TaskDialogControl>("task_dialog", root, null, "parent");
         control.parent = root;
         foreach (string sign in new[] { "task1FinishedSign", "task2FinishedSign", "task3FinishedSign" })
             Child(control, sign).AddComponent<UISprite>().spriteName = "unfinished";
@@ -259,7 +259,7 @@ public static class Scenes
     static void LevelChooseScene()
     {
         GameObject panel = UIRoot(out _);
-        LevelMapSceneManager manager = Make<LevelMapSceneManager>("level_map", panel, "LevelMain");
+        LevelMapSceneManager manager = Make<LevelMapSceneManager>("level_map", panel, "LevelMain", "taskDialog");
         manager.lifes = Lifes(manager.gameObject);
         manager.taskDialog = TaskDialog("task", manager.gameObject);
         manager.control = manager.taskDialog.GetComponentsInChildren<TaskDialogControl>()[0];
@@ -293,7 +293,7 @@ public static class Scenes
             .Select(name => Engine.Prefab(() => FlyObstacle(name))).ToArray();
         game.itemsPool = new[] { Engine.Prefab(() => Bubble("item_mustard", "Mustard")), Engine.Prefab(() => Bubble("item_magnet", "Magnet")),
             Engine.Prefab(() => Bubble("item_protect", "Protect")) };
-        LevelTaskNotifySprite notify = Make<LevelTaskNotifySprite>("task_notify", panel);
+        LevelTaskNotifySprite notify = Make<LevelTaskNotifySprite>("task_notify", panel, null, "parent");
         foreach (string sign in new[] { "task1FinishedSign", "task2FinishedSign", "task3FinishedSign" })
             Child(notify, sign).AddComponent<UISprite>().spriteName = "unfinished";
         notify.gameObject.SetActive(false);

@@ -272,8 +272,7 @@ namespace UnityEngine
         /// <summary>Destroys every scene object and forgets all scenes, prefabs and pending work.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in sceneObjects.ToList()) go.destroyed = true;
-            sceneObjects.Clear();
+            foreach (GameObject go in sceneObjects.ToList()) DestroyGameObject(go);
             coroutines.Clear();
             invokes.Clear();
             posted.Clear();

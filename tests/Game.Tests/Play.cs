@@ -12,14 +12,16 @@ static class Play
 
     public static string Text(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
 
-    public static string SpriteName(string name) { return GameObject.Find(name).GetComponent<UISprite>().spriteName; }
+    /// <summary>The sprite of the active object NAME; null when none is shown.</summary>
+    public static string SpriteName(string name) { return GameObject.Find(name)?.GetComponent<UISprite>().spriteName; }
 
     public static T Get<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
 
-    /// <summary>Runs frames until the scene is loaded, failing after ten seconds.</summary>
+    /// <summary>Runs frames until the scene is loaded and started, failing after ten seconds.</summary>
     public static void WaitFor(string scene)
     {
         for (int i = 0; i < 500 && Application.loadedLevelName != scene; i++) Host.Frames(1);
         Assert.Equal(scene, Application.loadedLevelName);
+        Host.Frames(1);
     }
 }
