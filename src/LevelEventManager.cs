@@ -21,7 +21,6 @@ public static class LevelEventManager
     /// </summary>
     static Dictionary<string, int> _tempPlayerItems;
     static Dictionary<string, int> _tempPlayerPets;
-    static bool isAddedCoins = false;
 
     /// <summary>
     /// 其他需要完成的动作
@@ -35,7 +34,6 @@ public static class LevelEventManager
         passedTaskCount = 0;
         distanceCount = 0;
         coinsCount = 0;
-        isAddedCoins = false;
         LevelDataConstants.SetAnimsAndNamesByLevel(level);
         if (otherAnimStatus.Count > 0)
             otherAnimStatus.Clear();
@@ -144,12 +142,9 @@ public static class LevelEventManager
         // coins met and 1 of 2 actions done, num is 2.
         int num = 0;
         //金币
-        if (LevelDataConstants.anim_coins > 0 && coinsCount >= LevelDataConstants.anim_coins && !isAddedCoins)
+        if (LevelDataConstants.anim_coins > 0 && coinsCount >= LevelDataConstants.anim_coins)
         {
             num++;
-            // The coin task is counted once per run, after which isAddedCoins stays true until
-            // SetLevelAnim resets it.
-            isAddedCoins = true;
         }
         //其他动画
         foreach (string othermaniskey in LevelDataConstants.otherAnim.Keys)
@@ -188,33 +183,24 @@ public static class LevelEventManager
     /// </summary>
     public static ArrayList IsFailedDetals()
     {
-        // Result order is: distance, coins, then one entry per otherAnim key in dictionary order.
-        // A goal of 0 shows false here, even though the pass check treats it as met.
+        // Result order follows the task lines: distance and coins when the level has them, then
+        // one entry per otherAnim key in dictionary order.
         ArrayList result = new ArrayList();
         //跑酷距离
-        if (LevelDataConstants.anim_distance > 0 && distanceCount >= LevelDataConstants.anim_distance)
+        if (LevelDataConstants.anim_distance > 0)
         {
-            result.Add(true);
-        }
-        else
-        {
-            result.Add(false);
+            result.Add(distanceCount >= LevelDataConstants.anim_distance);
         }
         //金币
-        if (LevelDataConstants.anim_coins > 0 && coinsCount >= LevelDataConstants.anim_coins)
+        if (LevelDataConstants.anim_coins > 0)
         {
-            result.Add(true);
-        }
-        else
-        {
-            result.Add(false);
+            result.Add(coinsCount >= LevelDataConstants.anim_coins);
         }
         int count = result.Count;
         //其他任务
         foreach (string othermaniskey in LevelDataConstants.otherAnim.Keys)
         {
-            // A "never use" task with target 0 always gets false, since the first test fails for a
-            // count of 0 and the else branch also adds false.
+            // A "never use" task (target 0) is met while its count is 0, as IsPassThisLevel counts it.
             if (!otherAnimStatus.ContainsKey(othermaniskey) || otherAnimStatus[othermaniskey] < LevelDataConstants.otherAnim[othermaniskey])
             {
                 result.Add(false);
@@ -223,7 +209,7 @@ public static class LevelEventManager
             {
                 if (othermaniskey.Contains("use_") && LevelDataConstants.otherAnim[othermaniskey] == 0)
                 {
-                    result.Add(false);
+                    result.Add(otherAnimStatus[othermaniskey] == 0);
                 }
                 else
                 {
