@@ -17,6 +17,17 @@ static class Play
 
     public static T Get<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
 
+    /// <summary>What the game prints while the action runs.</summary>
+    public static string Printed(System.Action action)
+    {
+        System.IO.TextWriter console = System.Console.Out;
+        System.IO.StringWriter printed = new System.IO.StringWriter();
+        System.Console.SetOut(printed);
+        try { action(); }
+        finally { System.Console.SetOut(console); }
+        return printed.ToString();
+    }
+
     /// <summary>Runs frames until the scene is loaded and started, failing after ten seconds.</summary>
     public static void WaitFor(string scene)
     {
@@ -24,4 +35,11 @@ static class Play
         Assert.Equal(scene, Application.loadedLevelName);
         Host.Frames(1);
     }
+}
+
+static class Billing
+{
+    /// <summary>The billing stand-in's test switch: 1 makes every payment answer paid.</summary>
+    [System.Runtime.InteropServices.DllImport("sfunityoffline")]
+    public static extern void sfunityoffline_set_paid(int value);
 }
