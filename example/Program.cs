@@ -55,11 +55,13 @@ public static class Host
         Input.mouseUp = false;
     }
 
+    /// <summary>The back key: held for one frame, released on the next.</summary>
     public static void Back()
     {
         Input.keysHeld.Add(KeyCode.Escape);
         Frames(1);
         Input.keysHeld.Remove(KeyCode.Escape);
+        Frames(1);
     }
 
     public static void Hit(string a, string b)
