@@ -130,8 +130,9 @@ public class TransitionGameController : MonoBehaviour {
 			
 			
 			// curValue is the pre-decrement value, so the round ends one tick after the slider
-			// reaches zero, and this block runs again on every later tick until the scene changes.
+			// reaches zero; the tick stops there, so the round is banked once.
 			if(curValue <= 0){
+				StopCoroutine("tofuRun");
 			
 				// Round totals accumulate across stages: this stage's beans and distance are added
 				// to the stored values, and coins are recomputed from the running bean total, e.g.
@@ -166,7 +167,7 @@ public class TransitionGameController : MonoBehaviour {
                         sceneName = "DinningScene";
                         GameManager.gameStatus = GameStatus.GameStatusRun;
                         // Stopping by name first keeps a second loading page and load from
-                        // starting when this path is hit again on a later tick.
+                        // starting.
                         StopCoroutine("loadingScene");
                         StartCoroutine("loadingScene");
                         break;
