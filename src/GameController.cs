@@ -578,9 +578,11 @@ public class GameController : MonoBehaviour
         infoLayer.SetActive(true);
         darkBox.SetActive(false);
 
-        // One life is spent every time a run starts, including each transition segment of the same
-        // round.
-        GameManager.ReduceOneLife();
+        // One life is spent per game: on a fresh start, not in the later scenes of the same round.
+        if (ObscuredPrefs.GetInt("GameSceneIndex") == 0 || isLevelMode)
+        {
+            GameManager.ReduceOneLife();
+        }
 
         GameManager.gameStatus = GameStatus.GameStatusRun;
         playMusic(true);
