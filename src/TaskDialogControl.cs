@@ -166,7 +166,6 @@ public class TaskDialogControl : MonoBehaviour {
 	public void RetryThisLevel(){
 		if (isActivateBtns) {
 			if(GameManager.IsHasEnoughLifeOrCoins()){
-				GameController.Instance.CleanLevelGaveItems();
 				StartGame ();
 			}else{
 				// The notice is parented two levels up from this object, while GoNextLevel uses
