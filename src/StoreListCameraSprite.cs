@@ -13,7 +13,7 @@ public class StoreListCameraSprite : MonoBehaviour
     private void Awake()
     {
         int width = Mathf.Min(Screen.width, Screen.height);
-        int height = Mathf.Max(Screen.height, Screen.height);
+        int height = Mathf.Max(Screen.width, Screen.height);
 
         if (width == 0 || height == 0)
         {

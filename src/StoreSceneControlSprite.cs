@@ -8,10 +8,8 @@ public class StoreSceneControlSprite : MonoBehaviour
     
     private void Awake()
     {
-        // Both values are screen.height max, so height is the larger of the two only when height
-        // is the long side.
         int width=Mathf.Min(Screen.width, Screen.height);
-        int height=Mathf.Max(Screen.height, Screen.height);
+        int height=Mathf.Max(Screen.width, Screen.height);
 
         if (width == 0 || height == 0)
         {
