@@ -8,7 +8,7 @@ public class ToothpickScript : ObstacleScript {
 			this.deadImageNameTitle = "dead_2_";
 			ObscuredPrefs.SetString("DEAD_ICON_NAME", "over_dead_2");
 		} else {
-			this.deadImageNameTitle = "dead_9";
+			this.deadImageNameTitle = "dead_9_";
 			ObscuredPrefs.SetString("DEAD_ICON_NAME", "over_dead_9");
 		}
 		
