@@ -18,22 +18,11 @@ public class StoreButtonClick : MonoBehaviour {
 	private string sceneName = string.Empty;
 
 	void Update () {
-		// GetKey is true every frame the key is held, so the load coroutine is stopped and
-		// restarted each frame until the scene changes.
-		if (Input.GetKey(KeyCode.Escape))		//监听返回物理键
+		// Every tab button carries this script: only the Back button answers the back key, once,
+		// as a tap on it would.
+		if (Input.GetKey(KeyCode.Escape) && gameObject.name.Equals("Back") && sceneName == string.Empty)		//监听返回物理键
 		{
-			//直接回到主场景
-			if(GameManager.IsGoStoreFromLevelMap) {
-				sceneName = "LevelChooseScene";
-			}
-			else {
-				sceneName = "MainScene";
-			}
-			// The flag is cleared once read so a later store visit from the main screen does not
-			// return to level choice.
-			GameManager.IsGoStoreFromLevelMap = false;
-			StopCoroutine("loadingScene");
-			StartCoroutine("loadingScene");
+			OnClick();
 		}
 	}
 
