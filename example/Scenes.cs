@@ -302,7 +302,8 @@ public static class Scenes
         HudButtons(panel);
         Node("floor", panel, "Ground").AddComponent<BoxCollider2D>();
         Background background = Make<Background>("background", panel);
-        background.bgPos = 1200;
+        background.bgPos = 2400;
+        background.bg2.transform.localPosition = new Vector3(2400, 0, 0);
         obstacles(background.bg1);
         GameObject beans = BeanGroup("beans", 5);
         beans.transform.parent = background.bg1.transform;

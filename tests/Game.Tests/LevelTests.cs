@@ -5,10 +5,11 @@ using Xunit;
 public class LevelTests
 {
     /// <summary>From the main menu through the level map and the level's briefing into its run.</summary>
-    internal static void StartLevel(int level, string scene)
+    internal static void StartLevel(int level, string scene, System.Action setup = null)
     {
         Host.Start();
         ObscuredPrefs.SetInt("CAN_PLAY_SMALL_LEVEL", level);
+        setup?.Invoke();
         Host.Click("main_menu", "StartLevelMode");
         Play.WaitFor("LevelChooseScene");
         Host.Click("level_" + level);
@@ -70,5 +71,63 @@ public class LevelTests
         }
         Host.Wait(1);
         Assert.Equal(new[] { "finished", "unfinished", null }, Marks());
+    }
+
+    /// <summary>Runs the level until its finish box opens and its buttons answer.</summary>
+    static void WaitForFinishBox()
+    {
+        Time.timeScale = 20;
+        for (int i = 0; i < 2000 && Host.Find("Task_dialog(Clone)") == null; i++) Host.Frames(1);
+        Time.timeScale = 1;
+        Host.Wait(0.6f);
+        Assert.NotNull(Host.Find("Task_dialog(Clone)"));
+    }
+
+    static TaskDialogControl FinishBox() { return Host.Find("Task_dialog(Clone)").GetComponentInChildren<TaskDialogControl>(); }
+
+    [Fact]
+    public void APassedLevelAwardsAndUnlocksTheNextOneAndNextStartsIt()
+    {
+        StartLevel(1, "DinningScene");
+        for (int i = 0; i < 3; i++)
+        {
+            Host.Hit("tofu", "floor");
+            Host.Touch();
+            Host.Touch();
+        }
+        string printed = Play.Printed(WaitForFinishBox);
+        Assert.Contains("umeng GA.FinishLevel 1-1", printed);
+        Assert.Equal("✌ 胜利 ✌", FinishBox().resultTitle.text);
+        Assert.Equal(5050, Play.Int("TOTAL_COINS"));
+        Assert.Equal(2, Play.Int("CAN_PLAY_SMALL_LEVEL"));
+
+        Host.Click("task_dialog", "GoNextLevel");
+        Host.Wait(1);
+        Assert.Equal(2, Play.Int("PLAY_SMALL_LEVEL"));
+        Assert.Equal("达到150CM", Play.Text("task1Label"));
+        Assert.Null(Host.Find("Task_dialog(Clone)"));
+    }
+
+    [Fact]
+    public void AFailedLevelRetriedTakesBackTheUnusedFreeItemOnce()
+    {
+        const string headStarts = "Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY";
+        StartLevel(28, "YardScene", () => ObscuredPrefs.SetInt(headStarts, 4));
+        Assert.Equal(5, Play.Int(headStarts));
+        string printed = Play.Printed(WaitForFinishBox);
+        Assert.Contains("umeng GA.FailLevel 2-8", printed);
+        Assert.Equal("闯关失败", FinishBox().resultTitle.text);
+        Assert.Equal(28, Play.Int("CAN_PLAY_SMALL_LEVEL"));
+
+        Host.Click("task_dialog", "RetryThisLevel");
+        Host.Wait(1);
+        Assert.Null(Host.Find("Task_dialog(Clone)"));
+        Assert.Equal(5, Play.Int(headStarts));
+
+        WaitForFinishBox();
+        Host.Click("task_dialog", "BackLevelMap");
+        Play.WaitFor("LevelChooseScene");
+        Assert.Equal(4, Play.Int(headStarts));
+        Assert.Empty(Engine.errors);
     }
 }

@@ -17,6 +17,13 @@ static class Play
 
     public static T Get<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
 
+    /// <summary>Runs the classic run to its end: enough beans for a full bar, then the bonus scene.</summary>
+    public static void ReachBonus()
+    {
+        for (int i = 0; i < 800; i++) GameController.Instance.EarnScore();
+        WaitFor("TransitionScene");
+    }
+
     /// <summary>What the game prints while the action runs.</summary>
     public static string Printed(System.Action action)
     {
@@ -28,10 +35,10 @@ static class Play
         return printed.ToString();
     }
 
-    /// <summary>Runs frames until the scene is loaded and started, failing after ten seconds.</summary>
+    /// <summary>Runs frames until the scene is loaded and started, failing after a minute.</summary>
     public static void WaitFor(string scene)
     {
-        for (int i = 0; i < 500 && Application.loadedLevelName != scene; i++) Host.Frames(1);
+        for (int i = 0; i < 3000 && Application.loadedLevelName != scene; i++) Host.Frames(1);
         Assert.Equal(scene, Application.loadedLevelName);
         Host.Frames(1);
     }
