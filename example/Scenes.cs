@@ -148,7 +148,7 @@ public static class Scenes
     {
         GameObject guide = Node("guide_store_when_cooker");
         StoreGuideSprite doubleCoins = Make<StoreGuideSprite>("double_coins", guide);
-        Label("count", doubleCoins.gameObject);
+        Label("double_coins_count", doubleCoins.gameObject);
         Sprite("store_guide", guide, "guide_store").gameObject.AddComponent<StoreGuideSprite>();
         PackagePopup(guide, true, null);
         return guide;
