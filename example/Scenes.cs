@@ -166,7 +166,7 @@ public static class Scenes
     static GameObject ExitGameNotify()
     {
         GameObject dialog = Sprite("ExitGameNotify", null, "exit_notify").gameObject;
-        foreach (string name in new[] { "exit", "goon" }) Make<NotifyDialogSprite>(name, dialog).dialog = dialog;
+        foreach (string name in new[] { "exit", "goon" }) Make<NotifyDialogSprite>(name, dialog, null, "dialog").dialog = dialog;
         return dialog;
     }
 
@@ -184,7 +184,7 @@ public static class Scenes
 
     static GameObject StoreItem(string name, bool isPackage)
     {
-        StoreItemSprite item = Make<StoreItemSprite>(name, null);
+        StoreItemSprite item = Make<StoreItemSprite>(name, null, null, "packageItemBG");
         item.gameObject.AddComponent<UIButton>();
         item.gameObject.AddComponent<UIButton>();
         item.gameObject.AddComponent<UIDragCamera>();
@@ -424,7 +424,7 @@ public static class Scenes
         viewport.bottomRight = Node("BottomRight", panel).transform;
         viewport.bottomRight.localPosition = new Vector3(0, -200, 0);
 
-        StoreItemListSprite list = Make<StoreItemListSprite>("item_list", Node("scroll", panel));
+        StoreItemListSprite list = Make<StoreItemListSprite>("item_list", Node("scroll", panel), null, "dialogView", "errorDialog", "buyDialog");
         list.gameObject.AddComponent<UITable>();
         list.storeShow.AddComponent<UISprite>();
         list.bestDistanceObj.AddComponent<UILabel>();
@@ -434,13 +434,13 @@ public static class Scenes
         list.buyDialog = message.gameObject;
         foreach (string name in new[] { "buy_button", "cancel_button" })
         {
-            DialogBuyButtonSprite button = Make<DialogBuyButtonSprite>(name, list.buyDialog);
+            DialogBuyButtonSprite button = Make<DialogBuyButtonSprite>(name, list.buyDialog, null, "dialogView");
             button.dialogView = list.dialogView;
             button.listController = list;
         }
         list.errorDialog = Node("error_dialog", list.dialogView);
 
-        StoreTabStausControl tabs = Make<StoreTabStausControl>("tabs", panel);
+        StoreTabStausControl tabs = Make<StoreTabStausControl>("tabs", panel, null, "tabRole", "tabAbility", "tabCoins", "tabPackage", "listCamera");
         tabs.listCamera = viewCamera;
         foreach (string name in new[] { "Role", "Ability", "Coins", "Package", "Back", "PlayButton" })
         {
@@ -456,7 +456,7 @@ public static class Scenes
         tabs.tabAbility = tabs.transform.FindChild("Ability").gameObject;
         tabs.tabCoins = tabs.transform.FindChild("Coins").gameObject;
         tabs.tabPackage = tabs.transform.FindChild("Package").gameObject;
-        DialogButtonClick buyCoins = Make<DialogButtonClick>("buy_coins", list.errorDialog);
+        DialogButtonClick buyCoins = Make<DialogButtonClick>("buy_coins", list.errorDialog, null, "dialogView", "listCamera");
         buyCoins.dialogView = list.dialogView;
         buyCoins.controller = tabs;
         buyCoins.listCamera = viewCamera;

@@ -94,6 +94,12 @@ public class DeathTests
         Host.Click("pause_button");
         Host.Click("MainMenu");
         Play.WaitFor("MainScene");
+
+        StartClassic();
+        Play.ReachBonus();
+        Host.Back();
+        Assert.NotNull(Host.Find("ExitGameNotify(Clone)"));
+        Assert.Equal(GameStatus.GameStatusPause, GameManager.gameStatus);
         Assert.Empty(Engine.errors);
     }
 }
