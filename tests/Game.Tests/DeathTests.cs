@@ -4,17 +4,10 @@ using Xunit;
 
 public class DeathTests
 {
-    static void StartClassic()
-    {
-        Host.Click("main_menu", "StartClassicMode");
-        Play.WaitFor("DinningScene");
-    }
-
     [Fact]
     public void ReviveCostsRiseThenTheItemThenTooFewCoinsAndTheCountdownEndsTheGame()
     {
-        Host.Start();
-        StartClassic();
+        Play.StartClassic();
         Host.Hit("tofu", "obstacle_toothpick");
         Host.Wait(0.3f);
         Assert.Equal("1000", Play.Text("cookerNeedCoinsText"));
@@ -50,9 +43,7 @@ public class DeathTests
     [Fact]
     public void TheRoundReviveSavesTheFirstDeathOnly()
     {
-        Host.Start();
-        ObscuredPrefs.SetInt("Item_Usage_ROUND_REVIVE_KEYTOFU_SPECIAL_ABILITY_COUNT_KEY", 10);
-        StartClassic();
+        Play.StartClassic(() => ObscuredPrefs.SetInt("Item_Usage_ROUND_REVIVE_KEYTOFU_SPECIAL_ABILITY_COUNT_KEY", 10));
         Assert.NotNull(Host.Find("roundReviveSign"));
         Host.Hit("tofu", "obstacle_toothpick");
         Host.Wait(1);
@@ -70,8 +61,7 @@ public class DeathTests
     [Fact]
     public void PauseHoldsTheRunUntilContinueAndRestartOrMainMenuLeaveIt()
     {
-        Host.Start();
-        StartClassic();
+        Play.StartClassic();
         Host.Wait(1);
         Host.Click("pause_button");
         Assert.NotNull(Host.Find("PauseFrame(Clone)"));
@@ -95,7 +85,7 @@ public class DeathTests
         Host.Click("MainMenu");
         Play.WaitFor("MainScene");
 
-        StartClassic();
+        Play.StartClassic();
         Play.ReachBonus();
         Host.Back();
         Assert.NotNull(Host.Find("ExitGameNotify(Clone)"));

@@ -7,9 +7,7 @@ public class ObstacleTests
     [Fact]
     public void AnObstacleKillsWithItsOwnPictureUnlessRushOrShieldBreaksItAndFleeingCountsInLevels()
     {
-        Host.Start();
-        Host.Click("main_menu", "StartClassicMode");
-        Play.WaitFor("DinningScene");
+        Play.StartClassic();
         Host.Hit("tofu", "obstacle_dishs");
         Assert.Equal("dead_9_01", Play.SpriteName("obstacle_dishs"));
         Assert.Equal("over_dead_9", ObscuredPrefs.GetString("DEAD_ICON_NAME"));

@@ -17,6 +17,15 @@ static class Play
 
     public static T Get<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
 
+    /// <summary>A fresh launch, then the main menu's classic mode.</summary>
+    public static void StartClassic(System.Action setup = null)
+    {
+        Host.Start();
+        setup?.Invoke();
+        Host.Click("main_menu", "StartClassicMode");
+        WaitFor("DinningScene");
+    }
+
     /// <summary>Runs the classic run to its end: enough beans for a full bar, then the bonus scene.</summary>
     public static void ReachBonus()
     {

@@ -7,9 +7,7 @@ public class RoundTests
     [Fact]
     public void TheBonusSceneBanksTheRoundOnceWithDoubledBeansAndGoesOnToTheNextWorld()
     {
-        Host.Start();
-        Host.Click("main_menu", "StartClassicMode");
-        Play.WaitFor("DinningScene");
+        Play.StartClassic();
         ObscuredPrefs.SetInt("TOFU_ABILITY_DOUBLE_ACTIVE_KEY", 1);
         Play.ReachBonus();
         int banked = Play.Int("ROUND_DISTANCE");
@@ -28,9 +26,7 @@ public class RoundTests
     [Fact]
     public void AClassicGameThroughYardAndStreetCostsOneEnergy()
     {
-        Host.Start();
-        Host.Click("main_menu", "StartClassicMode");
-        Play.WaitFor("DinningScene");
+        Play.StartClassic();
         Assert.Equal(4, Play.Int("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY"));
         foreach (string next in new[] { "YardScene", "StreetScene", "DinningScene" })
         {

@@ -4,20 +4,12 @@ using Xunit;
 
 public class RunTests
 {
-    static void StartClassic(System.Action setup = null)
-    {
-        Host.Start();
-        setup?.Invoke();
-        Host.Click("main_menu", "StartClassicMode");
-        Play.WaitFor("DinningScene");
-    }
-
     static TofuScript Tofu { get { return Play.Get<TofuScript>("tofu"); } }
 
     [Fact]
     public void AClassicRunTicksScoresSpeedsUpAndSendsFlyingObstaclesAndBubbles()
     {
-        StartClassic();
+        Play.StartClassic();
         Host.Wait(1);
         Assert.EndsWith(" CM", Play.Text("distanceText"));
         Assert.NotEqual("0 CM", Play.Text("distanceText"));
@@ -42,7 +34,7 @@ public class RunTests
     [Fact]
     public void TheTofuJumpsTwiceLandsRushesForItsUpgradeLengthAndDiesOffScreen()
     {
-        StartClassic();
+        Play.StartClassic();
         Host.Hit("tofu", "floor");
         Host.Touch();
         Assert.Equal(1600, Tofu.rigidbody2D.velocity.y);
@@ -70,7 +62,7 @@ public class RunTests
         Assert.Equal("over_dead_0", ObscuredPrefs.GetString("DEAD_ICON_NAME"));
         Assert.NotNull(Host.Find("revive_board"));
 
-        StartClassic(() => ObscuredPrefs.SetString("EQUIP_TOFU_KEY", "Item_Role_Rabbit"));
+        Play.StartClassic(() => ObscuredPrefs.SetString("EQUIP_TOFU_KEY", "Item_Role_Rabbit"));
         Host.Hit("tofu", "floor");
         Host.Touch();
         Host.Touch();

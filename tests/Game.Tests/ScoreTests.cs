@@ -51,11 +51,11 @@ public class ScoreTests
     [Fact]
     public void CapsulesSpendStockThenCoinsAndTheDoubleCoinsButtonDoublesTheScore()
     {
-        Host.Start();
-        ObscuredPrefs.SetInt("Item_Usage_MagnetTOFU_SPECIAL_ABILITY_COUNT_KEY", 1);
-        ObscuredPrefs.SetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", 1);
-        Host.Click("main_menu", "StartClassicMode");
-        Play.WaitFor("DinningScene");
+        Play.StartClassic(() =>
+        {
+            ObscuredPrefs.SetInt("Item_Usage_MagnetTOFU_SPECIAL_ABILITY_COUNT_KEY", 1);
+            ObscuredPrefs.SetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", 1);
+        });
         Host.Click("capsule_attract");
         Host.Wait(0.2f);
         Assert.Equal(TofuAction.TofuActionAttract, Play.Get<TofuScript>("tofu").itemAction);
@@ -76,10 +76,7 @@ public class ScoreTests
         Host.Wait(1);
         Assert.Equal(4500 + 16, Play.Int("TOTAL_COINS"));
 
-        Host.Start();
-        ObscuredPrefs.SetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", 1);
-        Host.Click("main_menu", "StartClassicMode");
-        Play.WaitFor("DinningScene");
+        Play.StartClassic(() => ObscuredPrefs.SetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", 1));
         Host.Hit("tofu", "obstacle_toothpick");
         Host.Wait(0.3f);
         Assert.Equal("1", Play.Text("double_coins_count"));
