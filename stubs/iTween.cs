@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType { linear, easeInBack, easeOutBack }
+    public enum EaseType { easeInBack, easeOutBack }
 
     public static Hashtable Hash(params object[] args)
     {
