@@ -132,9 +132,15 @@ public static class Scenes
         GameObject root = Node(name, parent);
         TaskDialogControl control = Make<TaskDialogControl>("task_dialog", root, null, "parent");
         control.parent = root;
+        TaskSigns(control);
+        return root;
+    }
+
+    /// <summary>The goal marks of a task dialog or the in-run notify, unmarked.</summary>
+    static void TaskSigns(TaskDialogControl control)
+    {
         foreach (string sign in new[] { "task1FinishedSign", "task2FinishedSign", "task3FinishedSign" })
             Child(control, sign).AddComponent<UISprite>().spriteName = "unfinished";
-        return root;
     }
 
     static GameObject TimeButton()
@@ -294,8 +300,7 @@ public static class Scenes
         game.itemsPool = new[] { Engine.Prefab(() => Bubble("item_mustard", "Mustard")), Engine.Prefab(() => Bubble("item_magnet", "Magnet")),
             Engine.Prefab(() => Bubble("item_protect", "Protect")) };
         LevelTaskNotifySprite notify = Make<LevelTaskNotifySprite>("task_notify", panel, null, "parent");
-        foreach (string sign in new[] { "task1FinishedSign", "task2FinishedSign", "task3FinishedSign" })
-            Child(notify, sign).AddComponent<UISprite>().spriteName = "unfinished";
+        TaskSigns(notify);
         notify.gameObject.SetActive(false);
         game.taskNotifyControl = notify;
 

@@ -93,10 +93,17 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            Component c = Attach(type);
+            if (activeInHierarchy) Engine.Awaken(this);
+            return c;
+        }
+
+        /// <summary>A new component of the type on this object, not yet awake.</summary>
+        internal Component Attach(Type type)
+        {
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
-            if (activeInHierarchy) Engine.Awaken(this);
             return c;
         }
 
@@ -376,13 +383,7 @@ namespace UnityEngine
             go.transform.localPosition = source.transform.localPosition;
             go.transform.localScale = source.transform.localScale;
             go.transform.localRotation = source.transform.localRotation;
-            foreach (Component c in source.components)
-            {
-                Component n = (Component)Activator.CreateInstance(c.GetType(), true);
-                n.gameObject = go;
-                go.components.Add(n);
-                map[c] = n;
-            }
+            foreach (Component c in source.components) map[c] = go.Attach(c.GetType());
             foreach (Transform child in source.transform.children) CloneTree(child.gameObject, go.transform, map);
             return go;
         }
