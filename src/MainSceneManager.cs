@@ -248,6 +248,11 @@ public class MainSceneManager : MonoBehaviour
     #region buttons click event
     public void StartClassicMode()
     {
+        if (!GameManager.IsHasEnoughLifeOrCoins())
+        {
+            ShowNoLifeNotifyDialog();
+            return;
+        }
         ObscuredPrefs.SetInt("GAME_MODE", 0);
         ObscuredPrefs.Save();
         gotoDinningRoom();
@@ -333,6 +338,7 @@ public class MainSceneManager : MonoBehaviour
     public void gotoStore()
     {
 		Umeng.Analytics.Event("Event_Store_Enter");
+        GameManager.IsGoStoreFromLevelMap = false;
         sceneName = "StoreScene";
         StopCoroutine("loadingScene");
         StartCoroutine("loadingScene");

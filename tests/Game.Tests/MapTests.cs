@@ -40,6 +40,19 @@ public class MapTests
         Assert.False(Play.Get<UIButton>("Coins").isEnabled);
         Host.Click("Back");
         Play.WaitFor("LevelChooseScene");
+
+        Host.Click("level_3");
+        Host.Click("BuyByMoneyDialog_3D(Clone)", "ClickCancel");
+        Host.Click("level_map", "BackMainScene");
+        Play.WaitFor("MainScene");
+        Host.Click("main_menu", "StartClassicMode");
+        Host.Wait(1);
+        Assert.Equal("MainScene", Application.loadedLevelName);
+        Assert.NotNull(Host.Find("BuyByMoneyDialog_2D(Clone)"));
+        Host.Click("main_menu", "AddLifes");
+        Play.WaitFor("StoreScene");
+        Host.Click("Back");
+        Play.WaitFor("MainScene");
         Assert.Empty(Engine.errors);
     }
 
