@@ -34,7 +34,12 @@ public class NotifyDialogSprite : MonoBehaviour {
 				}
 			}
 		} else if(gameObject.name == "goon") {
-			GameController.Instance.GamePause(true);
+			int gameSceneIndex = ObscuredPrefs.GetInt("GameSceneIndex");
+			if(gameSceneIndex == 1 || gameSceneIndex == 3 || gameSceneIndex == 5) {
+				TransitionGameController.Instance.GamePause();
+			} else {
+				GameController.Instance.GamePause(true);
+			}
 			Destroy(dialog);
       	} else if(gameObject.name == "buy_no_life") {
 			// Already in the store, the dialog just switches to tab 2 in place, while elsewhere

@@ -20,7 +20,12 @@ public class PauseBoxSprite : MonoBehaviour {
 		// Scenes 1, 3 and 5 are run by TransitionGameController, all others by GameController.
 		if(gameSceneIndex == 1 || gameSceneIndex == 3 || gameSceneIndex == 5) {
 			if (gameObject.name == "Restart"){
-				TransitionGameController.Instance.GameRestart();
+				if (GameManager.IsHasEnoughLifeOrCoins ()) {
+					TransitionGameController.Instance.GameRestart();
+				} else {
+					GameManager.ShowNoLifeNotifyDialog(gameObject.transform.parent.parent.gameObject, false, false, null);
+					return;
+				}
 			} else if(gameObject.name == "Continue") {
 				TransitionGameController.Instance.GamePause();
 			} else {

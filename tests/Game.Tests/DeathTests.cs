@@ -90,6 +90,17 @@ public class DeathTests
         Host.Back();
         Assert.NotNull(Host.Find("ExitGameNotify(Clone)"));
         Assert.Equal(GameStatus.GameStatusPause, GameManager.gameStatus);
+        Host.Click("goon");
+        Assert.Null(Host.Find("ExitGameNotify(Clone)"));
+        Assert.Equal(GameStatus.GameStatusRun, GameManager.gameStatus);
+
+        ObscuredPrefs.SetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+        ObscuredPrefs.SetInt("TOTAL_COINS", 300);
+        Host.Click("pause_button");
+        Host.Click("Restart");
+        Host.Wait(1);
+        Assert.Equal("TransitionScene", Application.loadedLevelName);
+        Assert.NotNull(Host.Find("BuyByMoneyDialog_2D(Clone)"));
         Assert.Empty(Engine.errors);
     }
 }
