@@ -62,6 +62,11 @@ public class ScoreSceneControlSprite : MonoBehaviour {
 	IEnumerator waiting1Second() {
 		yield return new WaitForSeconds(0.5f);
 		isStart = true;
+		// With no beans there is nothing to count up, so the round is finished at once.
+		if(testBeansCount <= 0) {
+			finishCounting();
+			yield break;
+		}
 		if(ObscuredPrefs.GetInt("BackgroundMuiscMute", 0) == 0) {
 			gameObject.GetComponent<AudioSource>().Play ();
 		}

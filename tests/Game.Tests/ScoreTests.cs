@@ -37,6 +37,12 @@ public class ScoreTests
         ShowScore(87, 100);
         Assert.Equal(5024 + 17, Play.Int("TOTAL_COINS"));
 
+        ObscuredPrefs.SetInt("GameSceneIndex", 2);
+        ShowScore(0, 900);
+        Assert.Equal("0", Play.Text("coinsLableObj"));
+        Assert.Equal(900, Play.Int("BEST_DISTANCE"));
+        Assert.Equal(0, Play.Int("GameSceneIndex"));
+
         Host.Click("store_button");
         Play.WaitFor("StoreScene");
         Engine.LoadLevel("ScoreScene");
