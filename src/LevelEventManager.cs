@@ -200,7 +200,8 @@ public static class LevelEventManager
         //其他任务
         foreach (string othermaniskey in LevelDataConstants.otherAnim.Keys)
         {
-            // A "never use" task (target 0) is met while its count is 0, as IsPassThisLevel counts it.
+            // A "never use" task (target 0) always gets false: the box shows its failure only once
+            // distance and beans are met, so a failed level there means an item was used.
             if (!otherAnimStatus.ContainsKey(othermaniskey) || otherAnimStatus[othermaniskey] < LevelDataConstants.otherAnim[othermaniskey])
             {
                 result.Add(false);
@@ -209,7 +210,7 @@ public static class LevelEventManager
             {
                 if (othermaniskey.Contains("use_") && LevelDataConstants.otherAnim[othermaniskey] == 0)
                 {
-                    result.Add(otherAnimStatus[othermaniskey] == 0);
+                    result.Add(false);
                 }
                 else
                 {

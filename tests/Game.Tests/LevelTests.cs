@@ -44,15 +44,6 @@ public class LevelTests
     }
 
     [Fact]
-    public void TheNotifyMarksANeverUseGoalWhileNothingIsUsed()
-    {
-        StartLevel(12, "DinningScene");
-        Assert.Equal("不使用任何主动道具", Play.Text("task3Label"));
-        Host.Wait(1);
-        Assert.Equal(new[] { "unfinished", "unfinished", "finished" }, Marks());
-    }
-
-    [Fact]
     public void TheMarksFollowTheLinesWhenALevelHasNoCoinOrNoDistanceGoal()
     {
         StartLevel(28, "YardScene");

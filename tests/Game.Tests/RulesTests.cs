@@ -71,7 +71,7 @@ public class RulesTests
         Assert.True(LevelEventManager.IsPassThisLevel());
         LevelEventManager.Event("use_rush");
         Assert.False(LevelEventManager.IsPassThisLevel());
-        Assert.Equal(new ArrayList { true, true, true, false, true, true }, LevelEventManager.IsFailedDetals());
+        Assert.Equal(new ArrayList { true, true, false, false, false, false }, LevelEventManager.IsFailedDetals());
 
         LevelEventManager.SetLevelAnim(61);
         Assert.True(LevelEventManager.IsPassThisLevel());
