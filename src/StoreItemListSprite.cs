@@ -570,6 +570,7 @@ public class StoreItemListSprite : MonoBehaviour
     }
 
     public void BuyItemByMoney(string buyCoinsKey) {
+        buyPackageItemNameKey = buyCoinsKey;
         using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             using (AndroidJavaObject _activity = jc.GetStatic<AndroidJavaObject>("currentActivity"))

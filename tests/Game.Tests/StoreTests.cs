@@ -35,6 +35,8 @@ public class StoreTests
         ObscuredPrefs.SetInt("TOTAL_COINS", 100);
         Host.Click("010_store_item", "itemBuyClicked");
         Assert.Contains("¥6.00元购买6000金币", Play.Text("messageLable"));
+        string printed = Play.Printed(() => Host.Click("buy_button"));
+        Assert.Contains("Event_Store_Purchase_Failed ITEMID=Item_Coins_2000,FAILEDID=1", printed);
         Assert.Equal(0, Play.Int("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY"));
 
         Host.Start();
