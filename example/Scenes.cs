@@ -317,11 +317,11 @@ public static class Scenes
 
     static GameObject RevivalBoard(GameObject parent)
     {
-        RetryFrameSprite board = Make<RetryFrameSprite>("revive_board", parent);
+        RetryFrameSprite board = Make<RetryFrameSprite>("revive_board", parent, null, "reviveBtn");
         board.gameObject.AddComponent<TweenPosition>();
         Sprite("dead_icon", board.gameObject).tag = "died_tofu";
         foreach (string name in new[] { "StoreButton", "CloseButton", "Restart" }) Button<RetryBoxSprite>(name, board.gameObject);
-        Sprite("icon", Button<ReviveScript>("fuhuoBtn", board.gameObject), "revive_btn");
+        board.reviveBtn = Sprite("icon", Button<ReviveScript>("fuhuoBtn", board.gameObject), "revive_btn");
         return board.gameObject;
     }
 

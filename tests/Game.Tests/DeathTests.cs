@@ -7,7 +7,8 @@ public class DeathTests
     [Fact]
     public void ReviveCostsRiseThenTheItemThenTooFewCoinsAndTheCountdownEndsTheGame()
     {
-        Play.StartClassic();
+        const string reviveItems = "Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY";
+        Play.StartClassic(() => ObscuredPrefs.SetInt(reviveItems, 1));
         Host.Hit("tofu", "obstacle_toothpick");
         Host.Wait(0.3f);
         Assert.Equal("1000", Play.Text("cookerNeedCoinsText"));
@@ -19,9 +20,9 @@ public class DeathTests
         Host.Hit("tofu", "knife");
         Host.Wait(0.3f);
         Assert.Equal("2000", Play.Text("cookerNeedCoinsText"));
-        ObscuredPrefs.SetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", 1);
+        Assert.Equal("revive_btn", Host.Find("fuhuoBtn").GetComponentInChildren<UISprite>().spriteName);
         Host.Click("fuhuoBtn");
-        Assert.Equal(0, Play.Int("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY"));
+        Assert.Equal(0, Play.Int(reviveItems));
         Assert.Equal(4000, Play.Int("TOTAL_COINS"));
 
         Host.Wait(3.5f);
@@ -29,6 +30,7 @@ public class DeathTests
         Play.Get<TofuScript>("tofu").transform.position = new Vector3(0, -400, 0);
         Host.Wait(0.3f);
         Assert.Equal("2000", Play.Text("cookerNeedCoinsText"));
+        Assert.Equal("revive_btn_disable", Host.Find("fuhuoBtn").GetComponentInChildren<UISprite>().spriteName);
         Host.Click("Restart");
         Assert.Null(Host.Find("revive_board"));
         Assert.NotNull(Host.Find("BuyByMoneyDialog_2D(Clone)"));
