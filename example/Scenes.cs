@@ -282,7 +282,8 @@ public static class Scenes
         }
     }
 
-    static void RunScene(Action<GameObject> obstacles)
+    /// <summary>A run scene whose first tile lays each of the world's ground obstacles in turn, three times over.</summary>
+    static void RunScene(params Action<GameObject, float>[] obstacles)
     {
         GameObject panel = UIRoot(out _);
         GameController game = Make<GameController>("game_controller", panel, null, "reviveBoard", "progressValue", "player");
@@ -307,9 +308,9 @@ public static class Scenes
         HudButtons(panel);
         Node("floor", panel, "Ground").AddComponent<BoxCollider2D>();
         Background background = Make<Background>("background", panel);
-        background.bgPos = 2400;
-        background.bg2.transform.localPosition = new Vector3(2400, 0, 0);
-        obstacles(background.bg1);
+        background.bgPos = 7200;
+        background.bg2.transform.localPosition = new Vector3(7200, 0, 0);
+        for (int i = 0; i < obstacles.Length * 3; i++) obstacles[i % obstacles.Length](background.bg1, 500 + i * 300);
         GameObject beans = BeanGroup("beans", 5);
         beans.transform.parent = background.bg1.transform;
         beans.transform.localPosition = new Vector3(300, 0, 0);
@@ -365,34 +366,40 @@ public static class Scenes
         return go;
     }
 
-    static void DinningObstacles(GameObject ground)
+    static readonly Action<GameObject, float>[] DinningObstacles =
     {
-        Obstacle<ToothpickScript>("obstacle_toothpick", ground, 500);
-        Obstacle<ToothpickScript>("obstacle_dishs", ground, 700);
-        Obstacle<OvenScript>("obstacle_oven", ground, 900);
-        Obstacle<PanScript>("obstacle_pan", ground, 1100);
-        Obstacle<ObstacleScript>("obstacle_sushi", ground, 1300, "obstacle_sushi").AddComponent<TweenPosition>();
-        GameObject knife = Sprite("obstacle_fix_knife", ground, "obstacle_fix_knife").gameObject;
-        knife.AddComponent<AudioSource>();
-        knife.transform.localPosition = new Vector3(1500, -150, 0);
-        Make<KnifeScript>("knife", knife).gameObject.AddComponent<BoxCollider2D>();
-    }
+        (ground, x) => Obstacle<ToothpickScript>("obstacle_toothpick", ground, x),
+        (ground, x) => Obstacle<ToothpickScript>("obstacle_dishs", ground, x),
+        (ground, x) => Obstacle<OvenScript>("obstacle_oven", ground, x),
+        (ground, x) => Obstacle<PanScript>("obstacle_pan", ground, x),
+        (ground, x) => Obstacle<ObstacleScript>("obstacle_sushi", ground, x, "obstacle_sushi").AddComponent<TweenPosition>(),
+        (ground, x) =>
+        {
+            GameObject knife = Sprite("obstacle_fix_knife", ground, "obstacle_fix_knife").gameObject;
+            knife.AddComponent<AudioSource>();
+            knife.transform.localPosition = new Vector3(x, -150, 0);
+            Make<KnifeScript>("knife", knife).gameObject.AddComponent<BoxCollider2D>();
+        },
+    };
 
-    static void YardObstacles(GameObject ground)
+    // Blocks (BasicObstacle) carry the tag obstacle_block: the tofu is pushed back by them, not killed.
+    static readonly Action<GameObject, float>[] YardObstacles =
     {
-        Obstacle<ToothpickScript>("obstacle_small_stone", ground, 500);
-        Obstacle<thornSprite>("obstacle_thorn", ground, 800);
-        Obstacle<ObstacleScript>("obstacle_frog", ground, 1100, "obstacle_frog").AddComponent<UISpriteAnimation>();
-        Obstacle<BasicObstacle>("obstacle_big_stone", ground, 1400);
-    }
+        (ground, x) => Obstacle<ToothpickScript>("obstacle_small_stone", ground, x),
+        (ground, x) => Obstacle<thornSprite>("obstacle_thorn", ground, x),
+        (ground, x) => Obstacle<ObstacleScript>("obstacle_frog", ground, x, "obstacle_frog").AddComponent<UISpriteAnimation>(),
+        (ground, x) => Obstacle<BasicObstacle>("obstacle_big_stone", ground, x, "obstacle_block"),
+        (ground, x) => Obstacle<ToothpickScript>("obstacle_bamboo", ground, x),
+    };
 
-    static void StreetObstacles(GameObject ground)
+    static readonly Action<GameObject, float>[] StreetObstacles =
     {
-        Obstacle<WaterSprite>("obstacle_water", ground, 500);
-        Obstacle<ObstacleScript>("obstacle_lid", ground, 800);
-        Obstacle<ObstacleScript>("obstacle_mobile", ground, 1100).AddComponent<UISpriteAnimation>();
-        Obstacle<BasicObstacle>("obstacle_small_roadblock", ground, 1400);
-    }
+        (ground, x) => Obstacle<WaterSprite>("obstacle_water", ground, x),
+        (ground, x) => Obstacle<ObstacleScript>("obstacle_lid", ground, x),
+        (ground, x) => Obstacle<ObstacleScript>("obstacle_mobile", ground, x).AddComponent<UISpriteAnimation>(),
+        (ground, x) => Obstacle<BasicObstacle>("obstacle_small_roadblock", ground, x, "obstacle_block"),
+        (ground, x) => Obstacle<BasicObstacle>("obstacle_big_roadblock", ground, x, "obstacle_block"),
+    };
 
     static void TransitionScene()
     {

@@ -531,9 +531,14 @@ namespace UnityEngine
         public static void Contact(GameObject a, GameObject b)
         {
             Collider2D ca = a.GetComponent<Collider2D>(), cb = b.GetComponent<Collider2D>();
-            if (ca == null || cb == null || !ca.enabled || !cb.enabled) return;
-            a.SendMessage("OnTriggerEnter2D", cb);
-            if (!b.destroyed) b.SendMessage("OnTriggerEnter2D", ca);
+            if (ca == null || cb == null) return;
+            // Enter, then Stay as Unity calls it while the two overlap and stay enabled.
+            foreach (string message in new[] { "OnTriggerEnter2D", "OnTriggerStay2D" })
+            {
+                if (!ca.enabled || !cb.enabled) return;
+                if (!a.destroyed) a.SendMessage(message, cb);
+                if (!b.destroyed) b.SendMessage(message, ca);
+            }
         }
 
         /// <summary>The app goes to the background and comes back.</summary>

@@ -65,7 +65,7 @@ public class LevelTests
     }
 
     /// <summary>Runs the level until its finish box opens and its buttons answer.</summary>
-    static void WaitForFinishBox()
+    internal static void WaitForFinishBox()
     {
         Time.timeScale = 20;
         for (int i = 0; i < 2000 && Host.Find("Task_dialog(Clone)") == null; i++) Host.Frames(1);
