@@ -16,16 +16,17 @@ public class PauseBoxSprite : MonoBehaviour {
 		// Time scale is restored before leaving the pause, since the pause set it to 0.
 		Time.timeScale = 1.0f;
 		
+		if (gameObject.name == "Restart" && !GameManager.IsHasEnoughLifeOrCoins ()) {
+			GameManager.ShowNoLifeNotifyDialog(gameObject.transform.parent.parent.gameObject, false, false, null);
+			// Returning early keeps the pause box open underneath the no-life dialog.
+			return;
+		}
+
 		int gameSceneIndex = ObscuredPrefs.GetInt("GameSceneIndex");
 		// Scenes 1, 3 and 5 are run by TransitionGameController, all others by GameController.
 		if(gameSceneIndex == 1 || gameSceneIndex == 3 || gameSceneIndex == 5) {
 			if (gameObject.name == "Restart"){
-				if (GameManager.IsHasEnoughLifeOrCoins ()) {
-					TransitionGameController.Instance.GameRestart();
-				} else {
-					GameManager.ShowNoLifeNotifyDialog(gameObject.transform.parent.parent.gameObject, false, false, null);
-					return;
-				}
+				TransitionGameController.Instance.GameRestart();
 			} else if(gameObject.name == "Continue") {
 				TransitionGameController.Instance.GamePause();
 			} else {
@@ -33,13 +34,7 @@ public class PauseBoxSprite : MonoBehaviour {
 			}
 		} else {
 			if (gameObject.name == "Restart"){
-				if (GameManager.IsHasEnoughLifeOrCoins ()) {
-					GameController.Instance.GameRestart();
-				} else {
-					GameManager.ShowNoLifeNotifyDialog(gameObject.transform.parent.parent.gameObject, false, false, null);
-					// Returning early keeps the pause box open underneath the no-life dialog.
-					return;
-				}
+				GameController.Instance.GameRestart();
 			} else if(gameObject.name == "Continue") {
 				GameController.Instance.GamePause(true);
 			} else {
