@@ -220,10 +220,11 @@ public class TofuScript : MonoBehaviour {
 		}
 		
 		// Runs on the frame the status turns to Run, either at game start or when leaving pause.
+		// A rush keeps the body kinematic until it ends.
 		if (lastStatus != GameManager.gameStatus &&
 		    GameManager.gameStatus == GameStatus.GameStatusRun)
 		{
-			rigidbody2D.isKinematic = false;
+			rigidbody2D.isKinematic = itemAction == TofuAction.TofuActionRush;
 			
 			switch (itemAction)
 			{

@@ -52,6 +52,9 @@ public class RunTests
         Host.Hit("tofu", mustard.name);
         Host.Wait(0.2f);
         Assert.Equal(2400, GameManager.speed);
+        Host.Click("pause_button");
+        Host.Click("Continue");
+        Assert.True(Tofu.rigidbody2D.isKinematic);
         Host.Wait(2.7f);
         Assert.Equal(2400, GameManager.speed);
         Host.Wait(0.3f);
