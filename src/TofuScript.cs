@@ -32,6 +32,9 @@ public class TofuScript : MonoBehaviour {
 	private bool isChickenTofu;
 	private bool isChickenTofuFly;
 	private bool isTofuJumpToDown;
+	// Taps seen in Update, kept for the next physics step, which may come zero or several times a frame.
+	private bool isTapDown;
+	private bool isTapUp;
 	public bool isAttactBeans;
 	private int attactDuration;
 	private int protectDuration;
@@ -202,6 +205,8 @@ public class TofuScript : MonoBehaviour {
 		if (GameManager.gameStatus == GameStatus.GameStatusRun)
 		{
 			CheckTofuOutScreenDead();
+			isTapDown |= Input.GetMouseButtonDown(0);
+			isTapUp |= Input.GetMouseButtonUp(0);
 
 			// click event.
 			if (Input.GetMouseButtonDown(0))
@@ -355,6 +360,8 @@ public class TofuScript : MonoBehaviour {
 	}
 	
 	private void FixedUpdate() {
+		bool tapDown = isTapDown, tapUp = isTapUp;
+		isTapDown = isTapUp = false;
 		// 雞砲豆.
 		if (itemAction == TofuAction.TofuActionRush)
 		{
@@ -370,7 +377,7 @@ public class TofuScript : MonoBehaviour {
 		
 		if (GameManager.gameStatus == GameStatus.GameStatusRun)
 		{
-			if (Input.GetMouseButtonDown(0) && isTofuJumpToDown)
+			if (tapDown && isTofuJumpToDown)
 			{
 				resetAnim("fly_001", "fly_0");
 				tofuMask.audio.Play();
@@ -382,7 +389,7 @@ public class TofuScript : MonoBehaviour {
 			}
 			
 			// Releasing the tap ends the glide only once every jump has been used.
-			if (Input.GetMouseButtonUp(0) && isChickenTofuFly && jumpCount >= MaxJump)
+			if (tapUp && isChickenTofuFly && jumpCount >= MaxJump)
 			{
 				tofuMask.audio.Stop();
 				resetAnim("big_jump_001", "big_jump_001"); // 浮浮浮的
