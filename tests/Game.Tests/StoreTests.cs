@@ -44,7 +44,9 @@ public class StoreTests
         Play.WaitFor("LevelChooseScene");
         Host.Click("level_map", "GoStoreScene");
         Play.WaitFor("StoreScene");
-        Host.Back();
+        Input.keysHeld.Add(KeyCode.Escape);
+        Host.Frames(3);
+        Input.keysHeld.Remove(KeyCode.Escape);
         Play.WaitFor("LevelChooseScene");
         Assert.Empty(Engine.errors);
     }
