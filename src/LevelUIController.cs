@@ -165,7 +165,8 @@ public class LevelMapSceneManager : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		if (Input.GetKey (KeyCode.Escape)) {
+		// The key is held over several frames: only the first one starts a load.
+		if (Input.GetKey (KeyCode.Escape) && sceneName == null) {
 						BackMainScene ();
 		}
 	}
