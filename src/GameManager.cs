@@ -756,7 +756,7 @@ public static class GameManager
                 {
                     using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
                     {
-                        AndroidJavaClass jc1 = new AndroidJavaClass("com.ValvoDex.CrazyTofu.Unitls");
+                        using (AndroidJavaClass jc1 = new AndroidJavaClass("com.ValvoDex.CrazyTofu.Unitls"))
                         if (jc1 != null)
                         { 
                             String result = jc1.CallStatic<String>("GetDeviceRunningTime");
