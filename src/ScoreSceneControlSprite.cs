@@ -52,9 +52,8 @@ public class ScoreSceneControlSprite : MonoBehaviour {
 		testBeansCount = ObscuredPrefs.GetInt ("ROUND_BEANS", 0);
 		coinsCount = ObscuredPrefs.GetInt("ROUND_COINS", 0);
 		beansLable.text = "" + testBeansCount;
-		// The default here is 10 while finishCounting reads TOTAL_COINS with a default of 500, so
-		// with no saved value the shown and the saved totals differ.
-		totalCoinsLable.text = "" + ObscuredPrefs.GetInt("TOTAL_COINS", 10);
+		// The same default as finishCounting, so the shown total is the one it saves on.
+		totalCoinsLable.text = "" + ObscuredPrefs.GetInt("TOTAL_COINS", 500);
 
 		textCoinsCount = 0;
 	}
