@@ -1166,11 +1166,10 @@ public class GameController : MonoBehaviour
 
     IEnumerator flyKiller()
     {
-        // yield return 0 only waits one frame and does not end the coroutine. The spawn logic
-        // below still runs when the game is not in Run.
+        // No warning or spawn while the game is not in Run.
         if(GameManager.gameStatus!= GameStatus.GameStatusRun)
         {
-            yield return 0;
+            yield break;
         }
 
         if(warningInfo!=null && GetTofuSprite().itemAction != TofuAction.TofuActionRush)
