@@ -10,7 +10,7 @@ public class BeanGroupManager : MonoBehaviour {
 
 	public GameObject[] beanGroupsPool;
 
-	private System.Collections.ArrayList movingBeans = null;
+	private ArrayList movingBeans = null;
 
 	// Use this for initialization
 	void Start () {
@@ -18,7 +18,7 @@ public class BeanGroupManager : MonoBehaviour {
 		if (GameManager.speed < 600) {
 			GameManager.speed = 600;
 		}
-		movingBeans = new System.Collections.ArrayList();
+		movingBeans = new ArrayList();
 		//Add beans at start
 		GameObject beans = NGUITools.AddChild(this.gameObject, beanGroupsPool[2]);
 		beans.transform.localPosition = new Vector3(-800, -200, 0);

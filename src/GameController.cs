@@ -60,7 +60,7 @@ public class GameController : MonoBehaviour
     public GameObject warningInfo;
 
     public GameObject[] flyObstaclePool;
-    private static System.Collections.ArrayList flyObstacles;
+    private static ArrayList flyObstacles;
 
     public GameObject[] itemsPool;
 
@@ -152,10 +152,10 @@ public class GameController : MonoBehaviour
             loadingSprites[0].gameObject.GetComponents<TweenPosition>()[1].enabled = true;
             loadingSprites[1].gameObject.GetComponents<TweenPosition>()[1].enabled = true;
         }
-        flyObstacles = new System.Collections.ArrayList();
+        flyObstacles = new ArrayList();
         if (isLevelMode)
         {
-            System.Collections.ArrayList result = LevelEventManager.GetFlyObstaclesInLevel(ObscuredPrefs.GetInt("PLAY_SMALL_LEVEL",1));
+            ArrayList result = LevelEventManager.GetFlyObstaclesInLevel(ObscuredPrefs.GetInt("PLAY_SMALL_LEVEL",1));
             //level not aviliable
             if (result != null)
             {
@@ -215,7 +215,7 @@ public class GameController : MonoBehaviour
         }
     }
 
-    System.Collections.IEnumerator resetTimes()
+    IEnumerator resetTimes()
     {
         yield return new WaitForSeconds(1.0f);
         escapeTimes = 0;
@@ -321,7 +321,7 @@ public class GameController : MonoBehaviour
 
         // The label adds up distance already banked in earlier segments of the same round.
         // gotoTransition and Save store that banked distance before a scene change.
-        distanceText.text = (distance + CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("ROUND_DISTANCE")).ToString() + " CM";
+        distanceText.text = (distance + ObscuredPrefs.GetInt("ROUND_DISTANCE")).ToString() + " CM";
         if (!isLevelMode)
         {
             // Endless mode only. When progress reaches 1.0 the round moves to the transition
@@ -502,8 +502,8 @@ public class GameController : MonoBehaviour
     
     public void gotoTransition()
     {
-        int roundScore = gameScore + CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("ROUND_BEANS",0);
-        int roundDistance=distance + CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("ROUND_DISTANCE",0);
+        int roundScore = gameScore + ObscuredPrefs.GetInt("ROUND_BEANS",0);
+        int roundDistance=distance + ObscuredPrefs.GetInt("ROUND_DISTANCE",0);
         
         ObscuredPrefs.SetInt("ROUND_BEANS", roundScore);
         // ROUND_BEANS and ROUND_COINS build up over every scene of a round. The coin value is
@@ -586,18 +586,18 @@ public class GameController : MonoBehaviour
 
         GameManager.gameStatus = GameStatus.GameStatusRun;
         playMusic(true);
-        reviviCount = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("ReviveCount", 0);
+        reviviCount = ObscuredPrefs.GetInt("ReviveCount", 0);
 
         //判断是否启用双倍金币的超级技能
         isDoubleCoins = false;
 
         //判断是否启用整轮复活的超级技能
-        if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("Item_Usage_ROUND_REVIVE_KEYTOFU_SPECIAL_ABILITY_COUNT_KEY", 0) > 1)
+        if (ObscuredPrefs.GetInt("Item_Usage_ROUND_REVIVE_KEYTOFU_SPECIAL_ABILITY_COUNT_KEY", 0) > 1)
         {
             isRoundRevive = true;
 			
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Item_Usage_ROUND_REVIVE_KEYTOFU_SPECIAL_ABILITY_COUNT_KEY", 10);
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.Save();
+			ObscuredPrefs.SetInt("Item_Usage_ROUND_REVIVE_KEYTOFU_SPECIAL_ABILITY_COUNT_KEY", 10);
+			ObscuredPrefs.Save();
 
         }
         else
@@ -622,8 +622,8 @@ public class GameController : MonoBehaviour
         }
         else if (!isLevelMode)
         {
-            GameManager.bgMovespeed = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetFloat("gameRoundBGSpeed");
-            GameManager.speed = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetFloat("gameRoundSpeed");
+            GameManager.bgMovespeed = ObscuredPrefs.GetFloat("gameRoundBGSpeed");
+            GameManager.speed = ObscuredPrefs.GetFloat("gameRoundSpeed");
         }
 
         StopCoroutine("tofuRun");
@@ -707,7 +707,7 @@ public class GameController : MonoBehaviour
         GameObject doubleCoinsBtn=null,rushAtStartBtn=null;
 
         GameObject timeButton = Resources.Load("TimeButton") as GameObject;
-        if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", 0) > 0)
+        if (ObscuredPrefs.GetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", 0) > 0)
         {
 
             doubleCoinsBtn = NGUITools.AddChild(gameObject.transform.parent.gameObject, timeButton);
@@ -715,7 +715,7 @@ public class GameController : MonoBehaviour
             doubleCoinsBtn.name = "doubleCoins";
         }
 
-        if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", 0) > 0)
+        if (ObscuredPrefs.GetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", 0) > 0)
         {
             rushAtStartBtn = NGUITools.AddChild(gameObject.transform.parent.gameObject,timeButton);
             rushAtStartBtn.GetComponent<TimeButtonSprite>().SetImage("store_item_item_capsule_rush");
@@ -742,7 +742,7 @@ public class GameController : MonoBehaviour
 	}
     private bool checkTofuRoleState(string baseKey)
 	{
-		int state = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(baseKey+"TOFU_STATUS_KEY", 0);
+		int state = ObscuredPrefs.GetInt(baseKey+"TOFU_STATUS_KEY", 0);
 		if(state==1)
 		{
 			return true;
@@ -752,7 +752,7 @@ public class GameController : MonoBehaviour
 
 	private bool checkItemLevel(string baseKey)
 	{
-		int level = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(baseKey+"_LEVEL_KEY", 0);
+		int level = ObscuredPrefs.GetInt(baseKey+"_LEVEL_KEY", 0);
 		if(level ==5)
 		{
 			return true;
@@ -925,7 +925,7 @@ public class GameController : MonoBehaviour
         //通过金币复活
         if (isReviveByCoins)
         {
-            int totalCoins=CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("TOTAL_COINS",0);
+            int totalCoins=ObscuredPrefs.GetInt("TOTAL_COINS",0);
 
             //1、在不能复活的情况下（金币不够），直接返回
             int needCoins = GameManager.GetReviveNeedCoins(Instance.reviviCount + 1);
@@ -937,7 +937,7 @@ public class GameController : MonoBehaviour
             }
 
             //2、通过减少金币
-            CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("TOTAL_COINS",totalCoins - needCoins);
+            ObscuredPrefs.SetInt("TOTAL_COINS",totalCoins - needCoins);
             Umeng.GA.Buy("Event_Revive",1,needCoins);
             reviviCount++;
         }
@@ -997,14 +997,14 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void Save()
 	{
-        int finalScores=gameScore+ CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("ROUND_BEANS",0);
-        int finalDistance = distance + CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("ROUND_DISTANCE", 0);       
+        int finalScores=gameScore+ ObscuredPrefs.GetInt("ROUND_BEANS",0);
+        int finalDistance = distance + ObscuredPrefs.GetInt("ROUND_DISTANCE", 0);       
         
-        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("ROUND_BEANS",finalScores);
-        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("ROUND_COINS",finalScores/10);
+        ObscuredPrefs.SetInt("ROUND_BEANS",finalScores);
+        ObscuredPrefs.SetInt("ROUND_COINS",finalScores/10);
 
-        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("ROUND_DISTANCE",finalDistance);
-        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.Save();
+        ObscuredPrefs.SetInt("ROUND_DISTANCE",finalDistance);
+        ObscuredPrefs.Save();
 
         Initialize();
 	}
@@ -1012,7 +1012,7 @@ public class GameController : MonoBehaviour
     public void EarnScore()
     {
         gameScore++;
-        scoreText.text =(gameScore+CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("ROUND_BEANS")).ToString();
+        scoreText.text =(gameScore+ObscuredPrefs.GetInt("ROUND_BEANS")).ToString();
     }
 
     public void ConvertScore2Coin()
@@ -1021,7 +1021,7 @@ public class GameController : MonoBehaviour
 
     void playMusic(bool isPlay)
     {
-        if(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("BackgroundMuiscMute",0)==1)
+        if(ObscuredPrefs.GetInt("BackgroundMuiscMute",0)==1)
         {
             return;
         }
@@ -1122,7 +1122,7 @@ public class GameController : MonoBehaviour
             {
                 UISprite tofuSprite = tofuDeadObj.GetComponent<UISprite>();
                 tofuSprite.atlas = tofuDeadAtlas;
-                tofuSprite.spriteName = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("DEAD_ICON_NAME","over_dead_2");
+                tofuSprite.spriteName = ObscuredPrefs.GetString("DEAD_ICON_NAME","over_dead_2");
                 tofuSprite.MakePixelPerfect();
             }
 

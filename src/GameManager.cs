@@ -673,7 +673,7 @@ public static class GameManager
             prefabName = "BuyByMoneyDialog_3D";
         }
 
-        GameObject item = (GameObject)UnityEngine.Resources.Load(prefabName);
+        GameObject item = (GameObject)Resources.Load(prefabName);
         GameObject itemGobject = NGUITools.AddChild(parentView, item);
         BuyByMoneyDialogSprite script = itemGobject.GetComponent<BuyByMoneyDialogSprite>();
         // The out-of-energy dialog always offers the first coin bundle with a 6000 count, matching
@@ -681,7 +681,7 @@ public static class GameManager
         script.setBuyByMoneyInfo(GameManager.CoinsKey01, 6000, isShowCooker);
         script.setBuySucceedNotify(mainObj);
         // Frees the loaded prefab asset once it has been instantiated.
-        UnityEngine.Resources.UnloadUnusedAssets();
+        Resources.UnloadUnusedAssets();
     }
 
     //计算体力恢复时间

@@ -52,7 +52,7 @@ public static class LevelEventManager
     {
         // While GAME_MODE is 0 (the default when it is unset), actions are ignored and task counts
         // stay at 0.
-        if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("GAME_MODE", 0) == 0)
+        if (ObscuredPrefs.GetInt("GAME_MODE", 0) == 0)
             return;
         // Actions that are not a task of this level are dropped, so the table never gains keys
         // beyond otherAnim.

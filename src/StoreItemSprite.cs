@@ -1,4 +1,5 @@
 using UnityEngine;
+using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// One cell of the store list; a create* method fills it per tab and later calls refresh or advance
@@ -110,15 +111,15 @@ public class StoreItemSprite : MonoBehaviour
 		initData ();
 		description.SetActive (true);
 		UISprite desSprite = description.GetComponent<UISprite> ();
-        desSprite.spriteName = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(itemKey + "TOFU_DES_KEY", string.Empty);
+        desSprite.spriteName = ObscuredPrefs.GetString(itemKey + "TOFU_DES_KEY", string.Empty);
 		desSprite.MakePixelPerfect ();
 		desSprite.transform.localScale = new Vector3 (1.3f, 1.3f, 1);
 		UISprite nameSprite = nameLable.GetComponent<UISprite> ();
-        nameSprite.spriteName = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(itemKey + "TOFU_NAME_KEY", "Null");
+        nameSprite.spriteName = ObscuredPrefs.GetString(itemKey + "TOFU_NAME_KEY", "Null");
 		nameSprite.MakePixelPerfect ();
         // Role status: 0 not owned (buy), 1 owned (equip), 2 equipped; any other value falls to
         // the buy case.
-        roleStatus = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(itemKey + "TOFU_STATUS_KEY", 0);
+        roleStatus = ObscuredPrefs.GetInt(itemKey + "TOFU_STATUS_KEY", 0);
 		switch (roleStatus) {
 		case 1:
 			equip.SetActive (false);		
@@ -136,9 +137,9 @@ public class StoreItemSprite : MonoBehaviour
 			break;
 		}
 		icon.atlas = atlas;
-        icon.spriteName = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(itemKey + "TOFU_ICON_KEY", string.Empty);
+        icon.spriteName = ObscuredPrefs.GetString(itemKey + "TOFU_ICON_KEY", string.Empty);
 		icon.MakePixelPerfect ();
-		coinsCount = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt (itemKey + "TOFU_PRICE_KEY", 0);
+		coinsCount = ObscuredPrefs.GetInt (itemKey + "TOFU_PRICE_KEY", 0);
 		priceLable.text = string.Empty + coinsCount;
 		iconBG.atlas = atlas;
 		iconBG.spriteName = "store_default_item_icon_bg";
@@ -157,14 +158,14 @@ public class StoreItemSprite : MonoBehaviour
 		coin_price.SetActive (false);
 		sepcialItemCount.SetActive (false);
 		UISprite nameSprite = nameLable.GetComponent<UISprite> ();
-        nameSprite.spriteName = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(itemKey, "Null");
+        nameSprite.spriteName = ObscuredPrefs.GetString(itemKey, "Null");
 		nameSprite.MakePixelPerfect ();
         // Missing level defaults to 1, so a fresh ability shows LV1 and the level-2 upgrade price.
-        abilityLevelNumber = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(itemKey + "_LEVEL_KEY", 1);
+        abilityLevelNumber = ObscuredPrefs.GetInt(itemKey + "_LEVEL_KEY", 1);
 		ablityLevelIcon.atlas = atlas;
 		setAbilityLevelAndPrice ();		
 		icon.atlas = atlas;
-        icon.spriteName = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(itemKey + "_ICON_KEY", string.Empty);
+        icon.spriteName = ObscuredPrefs.GetString(itemKey + "_ICON_KEY", string.Empty);
 		icon.MakePixelPerfect ();
 		iconBG.atlas = atlas;
 		iconBG.spriteName = "store_default_item_icon_bg";
@@ -183,7 +184,7 @@ public class StoreItemSprite : MonoBehaviour
 
 		description.SetActive (true);
 		UISprite desSprite = description.GetComponent<UISprite> ();
-        desSprite.spriteName = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(itemKey + "TOFU_DES_KEY", string.Empty);
+        desSprite.spriteName = ObscuredPrefs.GetString(itemKey + "TOFU_DES_KEY", string.Empty);
 		desSprite.MakePixelPerfect ();
 		desSprite.transform.localScale = new Vector3 (1.3f, 1.3f, 1);
 	}
@@ -197,14 +198,14 @@ public class StoreItemSprite : MonoBehaviour
 		equip.SetActive (false);
 		coin_price.SetActive (false);
 		UISprite nameSprite = nameLable.GetComponent<UISprite> ();
-        nameSprite.spriteName = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(itemKey, "Null");
+        nameSprite.spriteName = ObscuredPrefs.GetString(itemKey, "Null");
 		nameSprite.MakePixelPerfect ();
 		icon.atlas = atlas;
-        icon.spriteName = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(itemKey + "_ICON_KEY", string.Empty);
+        icon.spriteName = ObscuredPrefs.GetString(itemKey + "_ICON_KEY", string.Empty);
 		icon.MakePixelPerfect ();
         // Consumables read their single price from the "02" price key, the same key an ability
         // uses for its first upgrade.
-        coinsCount = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(itemKey + "02_PRICE_KEY", 0);
+        coinsCount = ObscuredPrefs.GetInt(itemKey + "02_PRICE_KEY", 0);
 		priceLable.text = string.Empty + coinsCount;
 		iconBG.atlas = atlas;
 		iconBG.spriteName = "store_default_item_icon_bg";
@@ -216,12 +217,12 @@ public class StoreItemSprite : MonoBehaviour
 		buyButtonSprite.spriteName = "goumai";
 		//是否是继续游戏的道具
 		if (itemKey == "Item_Usage_ROUND_REVIVE_KEY") {
-            if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("Item_Usage_ROUND_REVIVE_KEYTOFU_SPECIAL_ABILITY_COUNT_KEY", 0) > 0) {
+            if (ObscuredPrefs.GetInt("Item_Usage_ROUND_REVIVE_KEYTOFU_SPECIAL_ABILITY_COUNT_KEY", 0) > 0) {
 				buyButton.SetActive (false);
 			}
 		}else{
 			sepcialItemCount.SetActive(true);
-            int count = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(itemKey + "TOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+            int count = ObscuredPrefs.GetInt(itemKey + "TOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
 			// A count of -1 marks an unlimited item: the number is blanked, buying is disabled and
 			// the badge sprite is swapped.
 			if (count == -1) {
@@ -235,7 +236,7 @@ public class StoreItemSprite : MonoBehaviour
 
 		description.SetActive (true);
 		UISprite desSprite = description.GetComponent<UISprite> ();
-        desSprite.spriteName = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(itemKey + "TOFU_DES_KEY", string.Empty);
+        desSprite.spriteName = ObscuredPrefs.GetString(itemKey + "TOFU_DES_KEY", string.Empty);
 		desSprite.MakePixelPerfect ();
 		desSprite.transform.localScale = new Vector3 (1.3f, 1.3f, 1);
 
@@ -251,10 +252,10 @@ public class StoreItemSprite : MonoBehaviour
 			
 		if (packageItemBG != null) {
 			UISprite sprite=packageItemBG.GetComponent<UISprite>();
-            sprite.spriteName=CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(itemKey+"TOFU_PACKAGE_ITEM_BG_KEY" , "NULL");
+            sprite.spriteName=ObscuredPrefs.GetString(itemKey+"TOFU_PACKAGE_ITEM_BG_KEY" , "NULL");
 			sprite.MakePixelPerfect();
 		}
-        string coinsToBuyRealPrice = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(itemKey + "COINS_PRICE", string.Empty);
+        string coinsToBuyRealPrice = ObscuredPrefs.GetString(itemKey + "COINS_PRICE", string.Empty);
 
 			// Price strings are stored without decimals, so "0.1" becomes "0.10" and "6" becomes
 			// "6.00"; any other fractional value would gain an extra ".00".
@@ -266,7 +267,7 @@ public class StoreItemSprite : MonoBehaviour
 
         // A package with no remaining limit count, or none saved, is shown disabled;
         // itemBuyClicked checks the same key again.
-        if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(itemBaseKey + "TOFU_PACKAGE_LIMIT_COUNT", 0) == 0)
+        if (ObscuredPrefs.GetInt(itemBaseKey + "TOFU_PACKAGE_LIMIT_COUNT", 0) == 0)
         {
 				DisableItem ();
 		}
@@ -287,26 +288,26 @@ public class StoreItemSprite : MonoBehaviour
 		case 2:
 			buyButton.SetActive (true);
 			buyButtonSprite.spriteName = "shengji";
-			coinsCount = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt (itemBaseKey + "03_PRICE_KEY", 1);
+			coinsCount = ObscuredPrefs.GetInt (itemBaseKey + "03_PRICE_KEY", 1);
 			break;
 		case 3:
 			buyButton.SetActive (true);
 			buyButtonSprite.spriteName = "shengji";
-			coinsCount = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt (itemBaseKey + "04_PRICE_KEY", 1);
+			coinsCount = ObscuredPrefs.GetInt (itemBaseKey + "04_PRICE_KEY", 1);
 			break;
 		case 4:
 			buyButton.SetActive (true);
 			buyButtonSprite.spriteName = "shengji";
-			coinsCount = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt (itemBaseKey + "05_PRICE_KEY", 1);
+			coinsCount = ObscuredPrefs.GetInt (itemBaseKey + "05_PRICE_KEY", 1);
 			break;
 		case 5:
 			buyButton.SetActive (false);
-			coinsCount = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt (itemBaseKey + "05_PRICE_KEY", 1);
+			coinsCount = ObscuredPrefs.GetInt (itemBaseKey + "05_PRICE_KEY", 1);
                 break;
 		default:
 			buyButton.SetActive (true);
 			buyButtonSprite.spriteName = "shengji";
-			coinsCount = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt (itemBaseKey + "02_PRICE_KEY", 1);
+			coinsCount = ObscuredPrefs.GetInt (itemBaseKey + "02_PRICE_KEY", 1);
 			break;
 		}
 		priceLable.text = string.Empty + coinsCount;
@@ -328,20 +329,20 @@ public class StoreItemSprite : MonoBehaviour
 		abilityLevel.SetActive (false);
 		sepcialItemCount.SetActive (false);
 		UISprite nameSprite = nameLable.GetComponent<UISprite> ();
-        nameSprite.spriteName = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(itemKey + "COINS_NAME", string.Empty);
+        nameSprite.spriteName = ObscuredPrefs.GetString(itemKey + "COINS_NAME", string.Empty);
 		nameSprite.MakePixelPerfect ();	
 		buyButton.SetActive (true);
 		buyButtonSprite.spriteName = "goumai";		
 		icon.atlas = atlas;
-        icon.spriteName = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(itemKey + "COINS_ICON", string.Empty);
+        icon.spriteName = ObscuredPrefs.GetString(itemKey + "COINS_ICON", string.Empty);
 		icon.MakePixelPerfect ();	
-        coinsCount = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(itemKey + "COINS_COUNT", 0);
+        coinsCount = ObscuredPrefs.GetInt(itemKey + "COINS_COUNT", 0);
 		priceLable.text = string.Empty + coinsCount;
 		iconBG.atlas = atlas;
 		iconBG.spriteName = "store_icon_item_icon_bg";
 		iconBG.MakePixelPerfect ();
 		coin_price.SetActive (true);
-        string coinsToBuyRealPrice = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(itemKey + "COINS_PRICE", 
+        string coinsToBuyRealPrice = ObscuredPrefs.GetString(itemKey + "COINS_PRICE", 
                 string.Empty);
 
 		if (coinsToBuyRealPrice.Equals ("0.1")) {
@@ -393,7 +394,7 @@ public class StoreItemSprite : MonoBehaviour
 	public void UpdateItemStatus (int tabIndex)
 	{		
 		if (tabIndex == 0) {
-            roleStatus = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(itemBaseKey + "TOFU_STATUS_KEY", 0);
+            roleStatus = ObscuredPrefs.GetInt(itemBaseKey + "TOFU_STATUS_KEY", 0);
 			switch (roleStatus) {
 			case 1:
 				equip.SetActive (false);		
@@ -411,7 +412,7 @@ public class StoreItemSprite : MonoBehaviour
 				break;
 			}
 		} else if (tabIndex == 1 && isSpecialItem) {
-            int count = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(itemBaseKey + "TOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+            int count = ObscuredPrefs.GetInt(itemBaseKey + "TOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
 			if (count == -1) {
 				sepcialItemCountLable.text = string.Empty;
 				buyButton.SetActive (false);			
@@ -434,21 +435,21 @@ public class StoreItemSprite : MonoBehaviour
 
 		} else if (listSprite.getShowTabIndex () == 3) {
 
-            if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(itemBaseKey + "TOFU_PACKAGE_LIMIT_COUNT", 0) == 0)
+            if (ObscuredPrefs.GetInt(itemBaseKey + "TOFU_PACKAGE_LIMIT_COUNT", 0) == 0)
             {
 				return;
 			}
-            listSprite.buyClicked(gameObject.name, itemBaseKey, -1, coinsCount, CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(itemBaseKey + "COINS_PRICE", string.Empty));
+            listSprite.buyClicked(gameObject.name, itemBaseKey, -1, coinsCount, ObscuredPrefs.GetString(itemBaseKey + "COINS_PRICE", string.Empty));
 			
 		} else {
 			// The battery cannot be bought once it is unlimited (-1).
 			if(itemBaseKey == "Item_Usage_Battery") {
-                if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(itemBaseKey + "TOFU_SPECIAL_ABILITY_COUNT_KEY", 0) == -1)
+                if (ObscuredPrefs.GetInt(itemBaseKey + "TOFU_SPECIAL_ABILITY_COUNT_KEY", 0) == -1)
                 {
 					return;
 				}
 			}
-            listSprite.buyClicked(gameObject.name, itemBaseKey, -1, coinsCount, CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(itemBaseKey + "COINS_PRICE", string.Empty));
+            listSprite.buyClicked(gameObject.name, itemBaseKey, -1, coinsCount, ObscuredPrefs.GetString(itemBaseKey + "COINS_PRICE", string.Empty));
 		}
 	}
 
@@ -495,11 +496,11 @@ public class StoreItemSprite : MonoBehaviour
 			} else if (roleStatus == 1) {
 				equip.SetActive (true);
 				buyButton.SetActive (false);
-                CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetString("EQUIP_TOFU_KEY", itemBaseKey);
+                ObscuredPrefs.SetString("EQUIP_TOFU_KEY", itemBaseKey);
 			}
 			roleStatus ++;
-            CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(itemBaseKey + "TOFU_STATUS_KEY", roleStatus);
-            CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.Save();
+            ObscuredPrefs.SetInt(itemBaseKey + "TOFU_STATUS_KEY", roleStatus);
+            ObscuredPrefs.Save();
 		}
 		
 		if (listSprite.getShowTabIndex () == 1) {
@@ -513,13 +514,13 @@ public class StoreItemSprite : MonoBehaviour
 					buyButton.SetActive (false);
                     // Revive is set to a fixed 10 instead of being incremented, and its button is
                     // hidden so it stays single-purchase.
-                    CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(itemBaseKey + "TOFU_SPECIAL_ABILITY_COUNT_KEY", 10);
+                    ObscuredPrefs.SetInt(itemBaseKey + "TOFU_SPECIAL_ABILITY_COUNT_KEY", 10);
 				} else {
-					int count = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(itemBaseKey + "TOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+					int count = ObscuredPrefs.GetInt(itemBaseKey + "TOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
 					sepcialItemCountLable.text = string.Empty + (count + 1);
-                    CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(itemBaseKey + "TOFU_SPECIAL_ABILITY_COUNT_KEY", count + 1);
+                    ObscuredPrefs.SetInt(itemBaseKey + "TOFU_SPECIAL_ABILITY_COUNT_KEY", count + 1);
 				}
-				CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.Save();
+				ObscuredPrefs.Save();
 			} else {
 				// Going from 4 to 5 reaches the cap; the level is saved before
 				// setAbilityLevelAndPrice reads the new price.
@@ -531,8 +532,8 @@ public class StoreItemSprite : MonoBehaviour
 					abilityLevelNumber ++;
 					ablityLevelLable.text = "LV" + abilityLevelNumber;
 				}
-                CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(itemBaseKey + "_LEVEL_KEY", abilityLevelNumber);
-                CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.Save();
+                ObscuredPrefs.SetInt(itemBaseKey + "_LEVEL_KEY", abilityLevelNumber);
+                ObscuredPrefs.Save();
 				setAbilityLevelAndPrice ();			
 			}
 		}
@@ -551,8 +552,8 @@ public class StoreItemSprite : MonoBehaviour
 				buyButton.SetActive (true);
 				buyButtonSprite.spriteName = "zhuangbei";
 				roleStatus --;
-                CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(itemBaseKey + "TOFU_STATUS_KEY", roleStatus);
-                CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.Save();
+                ObscuredPrefs.SetInt(itemBaseKey + "TOFU_STATUS_KEY", roleStatus);
+                ObscuredPrefs.Save();
 			}
 		}
 	}
