@@ -392,7 +392,7 @@ public class GameController : MonoBehaviour
             if(awards.Length==2)
             {
                 //gold
-                int count = ObscuredPrefs.GetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", 5);
+                int count = ObscuredPrefs.GetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", GameManager.DEFAULT_LIFE_COUT);
                 ObscuredPrefs.SetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", count + awards[1]);
             }
 

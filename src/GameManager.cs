@@ -585,7 +585,7 @@ public static class GameManager
             ObscuredPrefs.SetString(TofuLifeKey + TofuAbilityIconKey, "store_item_item_capsule_life");
             ObscuredPrefs.SetInt(TofuLifeKey + TofuAbilityPriceKey01, 500);
             // Energy starts full at 5, the same cap used by the refill logic.
-            ObscuredPrefs.SetInt(TofuLifeKey + TofuSpecialAbilityCountKey, 5);
+            ObscuredPrefs.SetInt(TofuLifeKey + TofuSpecialAbilityCountKey, DEFAULT_LIFE_COUT);
             ObscuredPrefs.SetString(TofuLifeKey + TofuDescriptionKey, "life_des");
         }
 
@@ -702,7 +702,7 @@ public static class GameManager
         // Refill rule: a backwards clock (now earlier than the stored mark, e.g. after a reboot
         // resets uptime) or a full bar of 5 resets the mark to now and the countdown to 600
         // seconds instead of granting energy.
-        if (now < reachTime || life >= 5)
+        if (now < reachTime || life >= DEFAULT_LIFE_COUT)
         {
             ObscuredPrefs.SetString(GameManager.DeviceRunningTime, now + string.Empty);
             AddLifeLeftTime = 600;
@@ -716,12 +716,12 @@ public static class GameManager
             // AddLifeLeftTime changes here.
             if (cout > 0)
             {
-                if (life < 5)
+                if (life < DEFAULT_LIFE_COUT)
                 {
                     // Energy from time is capped at 5, even when several intervals are owed.
-                    if ((life + cout) > 5)
+                    if ((life + cout) > DEFAULT_LIFE_COUT)
                     {
-                        ObscuredPrefs.SetInt(GameManager.TofuLifeKey + GameManager.TofuSpecialAbilityCountKey, 5);
+                        ObscuredPrefs.SetInt(GameManager.TofuLifeKey + GameManager.TofuSpecialAbilityCountKey, DEFAULT_LIFE_COUT);
                     }
                     else
                     {
@@ -792,7 +792,7 @@ public static class GameManager
         int life = ObscuredPrefs.GetInt(GameManager.TofuLifeKey + GameManager.TofuSpecialAbilityCountKey, 0);
 
 
-        if (life >= 5)
+        if (life >= DEFAULT_LIFE_COUT)
         {
             ObscuredPrefs.SetString(GameManager.DeviceRunningTime, now + string.Empty);
             AddLifeLeftTime = 600;

@@ -79,7 +79,7 @@ public class LevelMapSceneManager : MonoBehaviour
 		calculater.enabled = true;
 		GameManager.CalculateLifeByTime (-1);
 		lifeCount = ObscuredPrefs.GetInt ("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-		if (lifeCount >= 0 && lifeCount < 5) {
+		if (lifeCount >= 0 && lifeCount < GameManager.DEFAULT_LIFE_COUT) {
 			long leftTime = GameManager.GetAddLiftSeconds ();
 			GameManager.AddLifeLeftTime = 600 - leftTime % 600;
 		} else {
@@ -101,15 +101,15 @@ public class LevelMapSceneManager : MonoBehaviour
 		lifes [1].GetComponent<UISprite> ().spriteName = "life";
 		lifes [0].GetComponent<UISprite> ().spriteName = "life";
 		lifeCount = ObscuredPrefs.GetInt ("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-		if (lifeCount >= 0 && lifeCount < 5) {
+		if (lifeCount >= 0 && lifeCount < GameManager.DEFAULT_LIFE_COUT) {
 			if (Application.platform == RuntimePlatform.Android) {
 				calculater.enabled = true;
 				GameManager.CalculateLifeByTime (-1);
 				lifeCount = ObscuredPrefs.GetInt ("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
 			}
-		} else if (lifeCount > 5) {
+		} else if (lifeCount > GameManager.DEFAULT_LIFE_COUT) {
 			calculater.enabled = true;
-			calculater.text = " +" + (lifeCount - 5);
+			calculater.text = " +" + (lifeCount - GameManager.DEFAULT_LIFE_COUT);
 
 		} else if (lifeCount == -1) {
 			calculater.enabled = true;
@@ -227,7 +227,7 @@ public class LevelMapSceneManager : MonoBehaviour
 
 	IEnumerator CalculateTime ()
 	{
-		if (lifeCount >= 0 && lifeCount < 5) {
+		if (lifeCount >= 0 && lifeCount < GameManager.DEFAULT_LIFE_COUT) {
 						if (GameManager.AddLifeLeftTime > 0) {
 								long sec = GameManager.AddLifeLeftTime % 60;
 								long min = 0;
@@ -253,7 +253,7 @@ public class LevelMapSceneManager : MonoBehaviour
 						yield return new WaitForSeconds (1f);
 						StopCoroutine (CalculateTime ());
 						StartCoroutine (CalculateTime ());
-				} else if (lifeCount == 5) {
+				} else if (lifeCount == GameManager.DEFAULT_LIFE_COUT) {
 						calculater.text = "--:--";
 						GameManager.AddLifeLeftTime = 600;
 				}

@@ -58,7 +58,7 @@ public class MainSceneManager : MonoBehaviour
         lifeCount = ObscuredPrefs.GetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
         // A count of -1 marks unlimited lives and counts above 5 are bonus lives; neither runs a
         // regeneration countdown.
-        if (lifeCount >= 0 && lifeCount < 5)
+        if (lifeCount >= 0 && lifeCount < GameManager.DEFAULT_LIFE_COUT)
         {
             long passedSec = GameManager.GetAddLiftSeconds();
             // Lives regenerate on a 600-second cycle, so the countdown is the remainder of the
@@ -90,7 +90,7 @@ public class MainSceneManager : MonoBehaviour
         lifes[1].GetComponent<UISprite>().spriteName = "life";
         lifes[0].GetComponent<UISprite>().spriteName = "life";
         lifeCount = ObscuredPrefs.GetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-        if (lifeCount >= 0 && lifeCount < 5)
+        if (lifeCount >= 0 && lifeCount < GameManager.DEFAULT_LIFE_COUT)
         {
             if (Application.platform == RuntimePlatform.Android)
             {
@@ -99,11 +99,11 @@ public class MainSceneManager : MonoBehaviour
                 lifeCount = ObscuredPrefs.GetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
             }
         }
-        else if (lifeCount > 5)
+        else if (lifeCount > GameManager.DEFAULT_LIFE_COUT)
         {
             calculater.enabled = true;
             // Only the surplus over the five icons is shown as text, so 7 lives reads " +2".
-            calculater.text = " +" + (lifeCount - 5);
+            calculater.text = " +" + (lifeCount - GameManager.DEFAULT_LIFE_COUT);
         }
         else if (lifeCount == -1)
         {
@@ -197,7 +197,7 @@ public class MainSceneManager : MonoBehaviour
     /// </summary>
     IEnumerator CalculateTime()
     {
-        if (lifeCount >= 0 && lifeCount < 5)
+        if (lifeCount >= 0 && lifeCount < GameManager.DEFAULT_LIFE_COUT)
         {
             if (GameManager.AddLifeLeftTime > 0)
             {
@@ -238,7 +238,7 @@ public class MainSceneManager : MonoBehaviour
             StopCoroutine(CalculateTime());
             StartCoroutine(CalculateTime());
         }
-        else if (lifeCount == 5)
+        else if (lifeCount == GameManager.DEFAULT_LIFE_COUT)
         {
             calculater.text = "--:--";
             GameManager.AddLifeLeftTime = 600;

@@ -518,13 +518,13 @@ public class TofuScript : MonoBehaviour {
 		jumpCount = MaxJump + 1;
 		rigidbody2D.isKinematic = true;
 		// The normal speeds are saved only when below rush speed, so a repeat rush does not
-		// overwrite them with 2400.
-		if (GameManager.speed < 2400)
+		// overwrite them with the rush speed.
+		if (GameManager.speed < GameManager.RUSHSPEED)
 		{
 			GameManager.lastSpeed 		 = GameManager.speed;			// memory.
 			GameManager.lastBgMovespeed = GameManager.bgMovespeed;	// memory.
 			GameManager.bgMovespeed = 800;
-			GameManager.speed 		 = 2400;
+			GameManager.speed 		 = GameManager.RUSHSPEED;
 		}
 
 		isAttactBeans = true;
