@@ -30,7 +30,7 @@ public class BasicObstacle : ObstacleScript {
 		// example x below -660 on a 720 wide screen.
 		if(this.gameObject.transform.position.x < -Screen.width/2 - 300){
 			if(ObscuredPrefs.GetInt("GAME_MODE", 0) == 1) {
-				LevelEventManager.Event("flee_" + this.transform.gameObject.name.Replace("(Clone)", string.Empty));
+				LevelEventManager.Event("flee_" + this.gameObject.name.Replace("(Clone)", string.Empty));
 			}
 			NGUITools.Destroy(this.gameObject);
 		}

@@ -31,7 +31,7 @@ public class BeanGroupManager : MonoBehaviour {
 		if (GameManager.gameStatus != GameStatus.GameStatusRun)
 			return;
 		for(int i = 0; i < movingBeans.Count; i ++){
-			GameObject beans = (GameObject)movingBeans.ToArray()[i];
+			GameObject beans = (GameObject)movingBeans[i];
 			// The Lerp gives speed*dt per frame, so speed 600 moves 600 units per second. Y is
 			// kept.
 			beans.transform.localPosition = new Vector3 (Mathf.Lerp (beans.transform.localPosition.x, beans.transform.localPosition.x - GameManager.speed * 0.2f, 5 * Time.deltaTime), beans.transform.localPosition.y, 0);

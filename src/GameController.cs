@@ -232,7 +232,7 @@ public class GameController : MonoBehaviour
         distance++;
 
         // 设置地图moveSpeed
-		float tmpProcress = ((float)(distance / 20 + gameScore / 8)) * 0.01f;
+		float tmpProcress = (distance / 20 + gameScore / 8) * 0.01f;
 
         if(isLevelMode)
         {

@@ -40,10 +40,10 @@ public class ObstacleScript : MonoBehaviour {
 		// name.
 		if(this.gameObject.transform.position.x < -Screen.width/2 - 300){
 			if(ObscuredPrefs.GetInt("GAME_MODE", 0) == 1) {
-				if(this.transform.gameObject.name == "knife")
+				if(this.gameObject.name == "knife")
 					LevelEventManager.Event("flee_obstacle_fix_knife");
 				else
-					LevelEventManager.Event("flee_" + this.transform.gameObject.name.Replace("(Clone)", string.Empty));
+					LevelEventManager.Event("flee_" + this.gameObject.name.Replace("(Clone)", string.Empty));
 			}
 			NGUITools.Destroy(this.gameObject);
 

@@ -42,6 +42,6 @@ public class PauseBoxSprite : MonoBehaviour {
 			}
 		}
 		
-		Destroy(gameObject.transform.parent.transform.gameObject);
+		Destroy(gameObject.transform.parent.gameObject);
 	}
 }

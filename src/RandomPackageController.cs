@@ -270,7 +270,7 @@ public class RandomPackageController : MonoBehaviour
 
 	bool IsCanShowFreePackage ()
 	{
-		string tempTime = System.DateTime.Now.ToLongDateString ().ToString ();
+		string tempTime = System.DateTime.Now.ToLongDateString ();
 		string systemDate = ObscuredPrefs.GetString ("SystemDate", string.Empty);
 		if (tempTime != systemDate) {
 			ObscuredPrefs.SetString ("SystemDate", tempTime);
