@@ -88,42 +88,42 @@ public static class LevelEventManager
     /// <returns></returns>
     public static bool IsPassThisLevel()
     {
-        bool d = false;
-        bool m = false;
-        bool o = true;
+        bool isDistanceMet = false;
+        bool isCoinsMet = false;
+        bool isOthersMet = true;
         // A target of 0 always passes, so levels with no distance or coin goal rely only on the
         // other tasks.
         if (distanceCount >= LevelDataConstants.anim_distance)
         {
-            d = true;
+            isDistanceMet = true;
         }
         if (coinsCount >= LevelDataConstants.anim_coins)
         {
-            m = true;
+            isCoinsMet = true;
         }
-        foreach (string othermaniskey in LevelDataConstants.otherAnim.Keys)
+        foreach (string otherAnimKey in LevelDataConstants.otherAnim.Keys)
         {
             //使用道具
-            if (othermaniskey.Contains("use_") && LevelDataConstants.otherAnim[othermaniskey] == 0)
+            if (otherAnimKey.Contains("use_") && LevelDataConstants.otherAnim[otherAnimKey] == 0)
             {
                 // A "never use" task fails as soon as its count goes above 0, or when it has no
                 // status entry.
-                if (!otherAnimStatus.ContainsKey(othermaniskey) || otherAnimStatus[othermaniskey] > 0)
+                if (!otherAnimStatus.ContainsKey(otherAnimKey) || otherAnimStatus[otherAnimKey] > 0)
                 {
-                    o = false;
+                    isOthersMet = false;
                 }
             }
             else
             {
                 // All other tasks need their count to reach the target; for example, a jump target
                 // of 3 needs 3 or more recorded events.
-                if (!otherAnimStatus.ContainsKey(othermaniskey) || otherAnimStatus[othermaniskey] < LevelDataConstants.otherAnim[othermaniskey])
+                if (!otherAnimStatus.ContainsKey(otherAnimKey) || otherAnimStatus[otherAnimKey] < LevelDataConstants.otherAnim[otherAnimKey])
                 {
-                    o = false;
+                    isOthersMet = false;
                 }
             }
         }
-        if (d && m && o)
+        if (isDistanceMet && isCoinsMet && isOthersMet)
         {
             return true;
         }
@@ -147,21 +147,21 @@ public static class LevelEventManager
             num++;
         }
         //其他动画
-        foreach (string othermaniskey in LevelDataConstants.otherAnim.Keys)
+        foreach (string otherAnimKey in LevelDataConstants.otherAnim.Keys)
         {
             //使用道具
-            if (othermaniskey.Contains("use_") && LevelDataConstants.otherAnim[othermaniskey] == 0)
+            if (otherAnimKey.Contains("use_") && LevelDataConstants.otherAnim[otherAnimKey] == 0)
             {
                 // A "never use" task counts as met while unused, so num can start above 0 on the
                 // first call; a later use lowers num, but passedTaskCount never goes down.
-                if (otherAnimStatus.ContainsKey(othermaniskey) && otherAnimStatus[othermaniskey] == 0)
+                if (otherAnimStatus.ContainsKey(otherAnimKey) && otherAnimStatus[otherAnimKey] == 0)
                 {
                     num++;
                 }
             }
             else
             {
-                if (otherAnimStatus.ContainsKey(othermaniskey) && otherAnimStatus[othermaniskey] >= LevelDataConstants.otherAnim[othermaniskey])
+                if (otherAnimStatus.ContainsKey(otherAnimKey) && otherAnimStatus[otherAnimKey] >= LevelDataConstants.otherAnim[otherAnimKey])
                 {
                     num++;
                 }
@@ -198,17 +198,17 @@ public static class LevelEventManager
         }
         int count = result.Count;
         //其他任务
-        foreach (string othermaniskey in LevelDataConstants.otherAnim.Keys)
+        foreach (string otherAnimKey in LevelDataConstants.otherAnim.Keys)
         {
             // A "never use" task (target 0) always gets false: the box shows its failure only once
             // distance and beans are met, so a failed level there means an item was used.
-            if (!otherAnimStatus.ContainsKey(othermaniskey) || otherAnimStatus[othermaniskey] < LevelDataConstants.otherAnim[othermaniskey])
+            if (!otherAnimStatus.ContainsKey(otherAnimKey) || otherAnimStatus[otherAnimKey] < LevelDataConstants.otherAnim[otherAnimKey])
             {
                 result.Add(false);
             }
             else
             {
-                if (othermaniskey.Contains("use_") && LevelDataConstants.otherAnim[othermaniskey] == 0)
+                if (otherAnimKey.Contains("use_") && LevelDataConstants.otherAnim[otherAnimKey] == 0)
                 {
                     result.Add(false);
                 }
@@ -261,12 +261,12 @@ public static class LevelEventManager
     {
         // Only tasks that require using an item (target above 0) get one free item, so the player
         // can complete them.
-        foreach (string othermaniskey in LevelDataConstants.otherAnim.Keys)
+        foreach (string otherAnimKey in LevelDataConstants.otherAnim.Keys)
         {
-            if (othermaniskey.Contains("use_") && LevelDataConstants.otherAnim[othermaniskey] > 0)
+            if (otherAnimKey.Contains("use_") && LevelDataConstants.otherAnim[otherAnimKey] > 0)
             {
                 int count = 0;
-                switch (othermaniskey)
+                switch (otherAnimKey)
                 {
                     case "use_double_coins":
                         count = ObscuredPrefs.GetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
@@ -298,23 +298,23 @@ public static class LevelEventManager
     {
         // Meant to pair with GiveUseItems. A free item is taken back only when its task was never
         // done, and stock never drops below 0.
-        foreach (string othermaniskey in LevelDataConstants.otherAnim.Keys)
+        foreach (string otherAnimKey in LevelDataConstants.otherAnim.Keys)
         {
-            if (othermaniskey.Contains("use_") && LevelDataConstants.otherAnim[othermaniskey] > 0)
+            if (otherAnimKey.Contains("use_") && LevelDataConstants.otherAnim[otherAnimKey] > 0)
             {
-                switch (othermaniskey)
+                switch (otherAnimKey)
                 {
                     case "use_double_coins":
-                        ResduceUseItemCount(othermaniskey, "Item_Usage_Double_Coin");
+                        ResduceUseItemCount(otherAnimKey, "Item_Usage_Double_Coin");
                         break;
                     case "use_rush":
-                        ResduceUseItemCount(othermaniskey, "Item_Usage_Headstart");
+                        ResduceUseItemCount(otherAnimKey, "Item_Usage_Headstart");
                         break;
                     case "use_attact":
-                        ResduceUseItemCount(othermaniskey, "Item_Usage_Magnet");
+                        ResduceUseItemCount(otherAnimKey, "Item_Usage_Magnet");
                         break;
                     case "use_protect":
-                        ResduceUseItemCount(othermaniskey, "Item_Usage_Protect");
+                        ResduceUseItemCount(otherAnimKey, "Item_Usage_Protect");
                         break;
                 }
             }
