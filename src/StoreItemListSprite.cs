@@ -601,7 +601,7 @@ public class StoreItemListSprite : MonoBehaviour
     {
         if (result.Contains("0"))
         {
-            int itemCounts, ifValue;
+            int coins, addCount;
             int sendGACount = 0;
             float sendGAMoney = float.Parse(ObscuredPrefs.GetString(buyPackageItemNameKey + "COINS_PRICE", "0"));
             StoreItemSprite curItemScript = null;
@@ -610,17 +610,17 @@ public class StoreItemListSprite : MonoBehaviour
                 case "Item_Package_Startup":
                     sendGACount = 2500;
                     // 代币数量
-                    itemCounts = ObscuredPrefs.GetInt("TOTAL_COINS", 0);
-                    ObscuredPrefs.SetInt("TOTAL_COINS", itemCounts + 200);
+                    coins = ObscuredPrefs.GetInt("TOTAL_COINS", 0);
+                    ObscuredPrefs.SetInt("TOTAL_COINS", coins + 200);
                     // 磁铁吐司
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_MagnetTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_MagnetTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 1);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_MagnetTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_MagnetTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 1);
                     // 护罩吐司
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_ProtectTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_ProtectTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 1);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_ProtectTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_ProtectTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 1);
                     // 重来卡
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 1);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 1);
                     ObscuredPrefs.SetInt("Item_Package_StartupTOFU_PACKAGE_LIMIT_COUNT", 0);
                     GameObject firstPackage = (GameObject)packageItems[0];
                     firstPackage.GetComponent<StoreItemSprite>().DisableItem();
@@ -628,17 +628,17 @@ public class StoreItemListSprite : MonoBehaviour
                 case "Item_Package_Startup_Deluxe":
                     sendGACount = 6500;
                     // 代币数量
-                    itemCounts = ObscuredPrefs.GetInt("TOTAL_COINS", 0);
-                    ObscuredPrefs.SetInt("TOTAL_COINS", itemCounts + 2000);
+                    coins = ObscuredPrefs.GetInt("TOTAL_COINS", 0);
+                    ObscuredPrefs.SetInt("TOTAL_COINS", coins + 2000);
                     // 磁铁吐司
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_MagnetTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_MagnetTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 3);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_MagnetTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_MagnetTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 3);
                     // 护罩吐司
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_ProtectTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_ProtectTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 3);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_ProtectTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_ProtectTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 3);
                     // 重来卡
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 3);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 3);
                     ObscuredPrefs.SetInt("Item_Package_Startup_DeluxeTOFU_PACKAGE_LIMIT_COUNT", 0);
                     curItemScript = GetItemSpriteByKey("Item_Package_Startup_Deluxe");
                     if (null != curItemScript) {
@@ -648,47 +648,47 @@ public class StoreItemListSprite : MonoBehaviour
                 case "Item_Package_Items":
                     sendGACount = 5000;
                     // 磁铁吐司
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_MagnetTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_MagnetTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 2);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_MagnetTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_MagnetTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 2);
                     // 护罩吐司
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_ProtectTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_ProtectTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 2);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_ProtectTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_ProtectTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 2);
                     // 重来卡
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 2);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 2);
                     // 双倍奖励吐司
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 2);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 2);
                     // 芥末+1
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 2);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 2);
                     break;
                 case "Item_Package_Battery":
                     sendGACount = 7000;
                     // 代币数量
-                    itemCounts = ObscuredPrefs.GetInt("TOTAL_COINS", 0);
-                    ObscuredPrefs.SetInt("TOTAL_COINS", itemCounts + 1000);
+                    coins = ObscuredPrefs.GetInt("TOTAL_COINS", 0);
+                    ObscuredPrefs.SetInt("TOTAL_COINS", coins + 1000);
                     // 超级电池吐司
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    if (ifValue >= 0) {
-                        ObscuredPrefs.SetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 10);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    if (addCount >= 0) {
+                        ObscuredPrefs.SetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 10);
                     }
                     // 双倍奖励吐司
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 1);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 1);
                     // 芥末+1
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 1);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 1);
                     break;
                 case "Item_Package_Role":
                     sendGACount = 14000;
                     // 代币数量
-                    itemCounts = ObscuredPrefs.GetInt("TOTAL_COINS", 0);
-                    ObscuredPrefs.SetInt("TOTAL_COINS", itemCounts + 888);
+                    coins = ObscuredPrefs.GetInt("TOTAL_COINS", 0);
+                    ObscuredPrefs.SetInt("TOTAL_COINS", coins + 888);
                     // 超级电池吐司
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    if (ifValue >= 0) {
-                        ObscuredPrefs.SetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 10);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    if (addCount >= 0) {
+                        ObscuredPrefs.SetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 10);
                     }
                     // 母鸡
                     if (ObscuredPrefs.GetInt("Item_Role_ChickenTOFU_STATUS_KEY", 0) == 0) {
@@ -707,22 +707,22 @@ public class StoreItemListSprite : MonoBehaviour
                 case "Item_Package_Valuable":
                     sendGACount = 23500;
                     // 代币数量
-                    itemCounts = ObscuredPrefs.GetInt("TOTAL_COINS", 0);
-                    ObscuredPrefs.SetInt("TOTAL_COINS", itemCounts + 6000);
+                    coins = ObscuredPrefs.GetInt("TOTAL_COINS", 0);
+                    ObscuredPrefs.SetInt("TOTAL_COINS", coins + 6000);
                     // 超级电池吐司
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    if (ifValue >= 0) {
-                        ObscuredPrefs.SetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 20);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    if (addCount >= 0) {
+                        ObscuredPrefs.SetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 20);
                     }
                     // 重来吐司
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 5);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 5);
                     // 双倍奖励吐司
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 5);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 5);
                     // 芥末+1
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 5);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 5);
                     // 武士
                     if (ObscuredPrefs.GetInt("Item_Role_SamuraiTOFU_STATUS_KEY", 0) == 0) {
                         ObscuredPrefs.SetInt("Item_Role_SamuraiTOFU_STATUS_KEY", 1);
@@ -731,20 +731,20 @@ public class StoreItemListSprite : MonoBehaviour
                 case "Item_Package_Deluxe":
                     sendGACount = 45000;
                     // 代币数量
-                    itemCounts = ObscuredPrefs.GetInt("TOTAL_COINS", 0);
-                    ObscuredPrefs.SetInt("TOTAL_COINS", itemCounts + 15000);
+                    coins = ObscuredPrefs.GetInt("TOTAL_COINS", 0);
+                    ObscuredPrefs.SetInt("TOTAL_COINS", coins + 15000);
                     // 超级电池吐司
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 50);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_BatteryTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 50);
                     // 重来吐司
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 10);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_ReviveTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 10);
                     // 双倍奖励吐司
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 10);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_Double_CoinTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 10);
                     // 芥末+1
-                    ifValue = ObscuredPrefs.GetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
-                    ObscuredPrefs.SetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", ifValue + 10);
+                    addCount = ObscuredPrefs.GetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", 0);
+                    ObscuredPrefs.SetInt("Item_Usage_HeadstartTOFU_SPECIAL_ABILITY_COUNT_KEY", addCount + 10);
                     // 魔术师
                     if (ObscuredPrefs.GetInt("Item_Role_MagicianTOFU_STATUS_KEY", 0) == 0) {
                         ObscuredPrefs.SetInt("Item_Role_MagicianTOFU_STATUS_KEY", 1);
