@@ -1054,10 +1054,10 @@ public class GameController : MonoBehaviour
     /// <param name="tag">Tag.</param>
     public bool DoItemAction(string tag)
     {
-        TofuScript tofuSactionControl=player.GetComponent<TofuScript>();
+        TofuScript tofuControl=player.GetComponent<TofuScript>();
 
         //火箭正在生效的情况下，火箭在吃豆的话，吃了没反应
-        if (tag == "capsule_rush" && tofuSactionControl.itemAction == TofuAction.TofuActionRush)
+        if (tag == "capsule_rush" && tofuControl.itemAction == TofuAction.TofuActionRush)
         {
             return false;
         }
@@ -1065,7 +1065,7 @@ public class GameController : MonoBehaviour
         //磁铁没用完的情况下，吃磁铁是没有反应
         if (tag == "capsule_attract")
         {
-            if(tofuSactionControl.itemAction == TofuAction.TofuActionAttract || tofuSactionControl.itemAction == TofuAction.TofuActionRush)
+            if(tofuControl.itemAction == TofuAction.TofuActionAttract || tofuControl.itemAction == TofuAction.TofuActionRush)
             {
                 return false;
             }
@@ -1074,7 +1074,7 @@ public class GameController : MonoBehaviour
         //防施圈没用完的情况下，吃防施圈没反应
 		if (tag == "capsule_protect")
 		{
-            if (tofuSactionControl.itemAction == TofuAction.TofuActionProtect || tofuSactionControl.itemAction == TofuAction.TofuActionRush)
+            if (tofuControl.itemAction == TofuAction.TofuActionProtect || tofuControl.itemAction == TofuAction.TofuActionRush)
             {
 				return false;
 			}

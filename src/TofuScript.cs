@@ -498,7 +498,7 @@ public class TofuScript : MonoBehaviour {
 		StartCoroutine("DoAction", attactDuration);
 	}
 	
-	private void getProject()
+	private void getProtect()
 	{
 		itemAction = TofuAction.TofuActionProtect;
 		protectAction.SetActive(true);
@@ -626,7 +626,7 @@ public class TofuScript : MonoBehaviour {
 			}
 			else if (tag == "Protect")
 			{
-				getProject();
+				getProtect();
 			}
 		}
 		else if (tag == "Mustard")
