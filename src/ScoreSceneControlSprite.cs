@@ -20,7 +20,7 @@ public class ScoreSceneControlSprite : MonoBehaviour {
 	UILabel totalCoinsLable =null;
 	UISprite tofuSprite = null;
 
-	int testBeansCount = 0;
+	int textBeansCount = 0;
 	int coinsCount = 0;
 	bool isStart = false;
 	int textCoinsCount =0;
@@ -47,22 +47,22 @@ public class ScoreSceneControlSprite : MonoBehaviour {
 		distanceLable.text = ObscuredPrefs.GetInt("ROUND_DISTANCE", 0) + " CM";
 
 		// 这一局的累加动作延时 0.5 秒开始
-		StartCoroutine("waiting1Second");
+		StartCoroutine("waitingHalfSecond");
 
-		testBeansCount = ObscuredPrefs.GetInt ("ROUND_BEANS", 0);
+		textBeansCount = ObscuredPrefs.GetInt ("ROUND_BEANS", 0);
 		coinsCount = ObscuredPrefs.GetInt("ROUND_COINS", 0);
-		beansLable.text = "" + testBeansCount;
+		beansLable.text = "" + textBeansCount;
 		// The same default as finishCounting, so the shown total is the one it saves on.
 		totalCoinsLable.text = "" + ObscuredPrefs.GetInt("TOTAL_COINS", 500);
 
 		textCoinsCount = 0;
 	}
 
-	IEnumerator waiting1Second() {
+	IEnumerator waitingHalfSecond() {
 		yield return new WaitForSeconds(0.5f);
 		isStart = true;
 		// With no beans there is nothing to count up, so the round is finished at once.
-		if(testBeansCount <= 0) {
+		if(textBeansCount <= 0) {
 			finishCounting();
 			yield break;
 		}
@@ -80,22 +80,22 @@ public class ScoreSceneControlSprite : MonoBehaviour {
 		// A tap or held touch skips the count-up straight to the result, but only while beans
 		// remain.
 		if(Input.GetMouseButton(0) || Input.touchCount > 0) {
-			if(testBeansCount > 0) {
+			if(textBeansCount > 0) {
 				finishCounting();
 			}
 		}
 
 		// 一直在迭代计数
-		if(testBeansCount > 0) {
+		if(textBeansCount > 0) {
 			// Beans drop by 10 per frame while coins rise by 1, so coins stop short of their total
 			// when beans run out first; e.g. 50 beans give 5 frames and show coins 1–4 before
 			// finishCounting sets the full value.
-			testBeansCount -= 10;
-			if(testBeansCount <= 0) {		//累加完成
+			textBeansCount -= 10;
+			if(textBeansCount <= 0) {		//累加完成
 				finishCounting();
 			}
 			else {
-				beansLable.text = "" + testBeansCount;
+				beansLable.text = "" + textBeansCount;
 
 				// 金币的累加速度慢一些
 				textCoinsCount ++;
@@ -115,7 +115,7 @@ public class ScoreSceneControlSprite : MonoBehaviour {
 		gameObject.GetComponent<AudioSource>().Stop ();
 		// Zeroing the count here keeps the tap branch and the per-frame branch from running
 		// finishCounting a second time.
-		testBeansCount = 0;
+		textBeansCount = 0;
 		beansLable.text = "" + 0;
 		// The label shows the coins before bonuses; the bonus amount appears later in
 		// RunDoubleCoinsAction.
