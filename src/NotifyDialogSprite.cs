@@ -23,9 +23,9 @@ public class NotifyDialogSprite : MonoBehaviour {
 			// call can be relied on to run.
 			if(ObscuredPrefs.GetInt("GAME_MODE", 0) == 1) {
 				int smallLevel = ObscuredPrefs.GetInt("PLAY_SMALL_LEVEL", 1);
-				// Outside level mode every failure is reported under the single label "0-0".
 				Umeng.GA.FailLevel(LevelEventManager.GetGALevelString(smallLevel));
 			} else {
+				// Outside level mode every failure is reported under the single label "0-0".
 				Umeng.GA.FailLevel("0-0");
 			}
 			using (AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer")) {
